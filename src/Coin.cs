@@ -1,4 +1,4 @@
-using Platform;
+using static Platform;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +22,8 @@ public class Coin : MonoBehaviour {
   public static Color TINT_WHITE = Color.white;
 
   public enum TYPE {
-    YELLOW, BLUE, PURPLE, WHITE, ALL
+    YELLOW, BLUE, PURPLE, WHITE, ALL,
+    NONE = YELLOW, EMPTY = YELLOW
   }
 
   public TYPE type;

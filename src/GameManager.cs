@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using Platform;
+using static Platform;
 using WyrmTale;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Platform;
+using static Platform;
 
 /// <summary>
 /// Holds one child group of coins per coin type; only the group chosen in Init is shown.

@@ -1,0 +1,67 @@
+// Stand-in for the game engine (not the engine itself): the small surface through which the host
+// program does the engine's part - registering scenes and assets, running frames, feeding input and
+// choosing the settings. Nothing in the game's scripts calls it.
+using System;
+
+namespace UnityEngine {
+
+  public static class Engine {
+
+    /// <summary>Seconds of game time a frame lasts (60 frames a second).</summary>
+    public const float FrameTime = 1f / 60f;
+
+    /// <summary>Registers the builder of a scene; SceneManager.LoadScene(name) runs it. The builder
+    /// creates the scene's objects with new GameObject / AddComponent and sets their fields; no
+    /// message (Awake, OnEnable...) is sent before the builder returns, then the scene's active
+    /// objects get Awake and OnEnable in the order they were created.</summary>
+    public static void RegisterScene(string name, Action build) { throw new NotImplementedException(); }
+
+    /// <summary>Registers the builder of an asset loaded by path with Resources.Load (a prefab
+    /// GameObject, a ScriptableObject, ...). It runs once, on the first Load; the result is cached.
+    /// GameObjects created while it runs are assets: no messages, not in any scene, not found by
+    /// FindObjectOfType, activeInHierarchy false, never destroyed by a scene load. Instantiate of
+    /// such an asset makes a live copy in the current scene.</summary>
+    public static void RegisterAsset(string path, Func<Object> build) { throw new NotImplementedException(); }
+
+    /// <summary>Runs one frame of FrameTime seconds (scaled by Time.timeScale for Time.deltaTime).
+    /// A scene load asked for during the frame happens at its end.</summary>
+    public static void Frame() { throw new NotImplementedException(); }
+
+    /// <summary>Runs frames for that many seconds of unscaled time (60 a second).</summary>
+    public static void Run(float seconds) { throw new NotImplementedException(); }
+
+    /// <summary>The key counts as pressed (GetKeyDown, GetKey) during the next frame only.</summary>
+    public static void PressKey(KeyCode key) { throw new NotImplementedException(); }
+
+    /// <summary>A touch begins at that screen point: during the next frame Input.touches holds it with
+    /// phase Began and mouse button 0 is down.</summary>
+    public static void Touch(Vector2 screenPosition) { throw new NotImplementedException(); }
+
+    /// <summary>Sends OnApplicationQuit to every live behaviour.</summary>
+    public static void Quit() { throw new NotImplementedException(); }
+
+    /// <summary>Destroys every object (DontDestroyOnLoad ones too, messages sent), forgets cached
+    /// assets, sets time back to zero and timeScale to 1, clears input, reseeds Random from Seed and
+    /// reloads PlayerPrefs from DataPath. Registrations stay. For a test or a fresh run.</summary>
+    public static void Reset() { throw new NotImplementedException(); }
+
+    /// <summary>Application.persistentDataPath. Default: env RUNNER_DATA, else ~/.runner.</summary>
+    public static string DataPath;
+    /// <summary>Seed of Random. Default: env RUNNER_SEED, else 1.</summary>
+    public static int Seed;
+    /// <summary>Application.isMobilePlatform. Default: env RUNNER_MOBILE=1, else false.</summary>
+    public static bool IsMobile;
+    /// <summary>Screen.width / Screen.height. Default 1280 x 720.</summary>
+    public static int ScreenWidth, ScreenHeight;
+    /// <summary>Root folder of the Resources/ files (TextAssets). Default: the folder Resources
+    /// beside the running program, else found by walking up from the current directory.</summary>
+    public static string ResourcesPath;
+
+    /// <summary>Name of the scene last loaded (also SceneManager.GetActiveScene().name).</summary>
+    public static string SceneName { get { throw new NotImplementedException(); } }
+
+    /// <summary>Every live object in the loaded scenes (DontDestroyOnLoad ones included), in creation
+    /// order; for the host's show command.</summary>
+    public static GameObject[] AllGameObjects() { throw new NotImplementedException(); }
+  }
+}
