@@ -1,0 +1,29 @@
+// Stand-in for the game engine: Material, a named set of colour properties (data only).
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+  public class Material : Object {
+
+    readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
+
+    /// <summary>An empty material of that name (host constructor).</summary>
+    public Material(string name) { this.name = name; }
+
+    /// <summary>A copy of source's name and colours.</summary>
+    public Material(Material source) {
+      name = source.name;
+      _colors = new Dictionary<string, Color>(source._colors);
+    }
+
+    public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
+
+    /// <summary>The colour set under that name, white if none.</summary>
+    public Color GetColor(string propertyName) {
+      return _colors.TryGetValue(propertyName, out Color c) ? c : Color.white;
+    }
+
+    /// <summary>The main colour, "_Color".</summary>
+    public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+  }
+}
