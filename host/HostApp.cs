@@ -142,8 +142,10 @@ public static class HostApp {
   // show
   // ====
 
-  /// <summary>The screen as text: scene, panels, texts, stars, maps, fader, audio, menu state,
-  /// hero, score, then the boss and level lines of BossScenes and LevelScenes.</summary>
+  /// <summary>The screen as text: scene; panels (a CanvasGroup with alpha above 0, or a child
+  /// without Text or Image of a root object named *Canvas); texts, not under a transparent
+  /// CanvasGroup; stars, maps, fader, audio, menu state, hero, score; then the boss and level
+  /// lines of BossScenes and LevelScenes.</summary>
   static List<string> Show() {
     List<string> lines = new List<string>();
     lines.Add("scene: " + Engine.SceneName);

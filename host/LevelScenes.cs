@@ -211,10 +211,10 @@ public static partial class LevelScenes {
 
     Transform enemies = level.characterParent;
     Enemy<AIInstance>(enemies, "Grunt", new Vector3(52f, 0f, 0f), Platform.COLOR_TYPE.BLUE);
-    BirdmanGrunt bird = Enemy<BirdmanGrunt>(enemies, "Birdman", new Vector3(80f, 4f, 0f), Platform.COLOR_TYPE.BLUE);
+    BirdmanGrunt bird = Enemy<BirdmanGrunt>(enemies, "Birdman", new Vector3(78f, 4f, 0f), Platform.COLOR_TYPE.BLUE);
     bird.displacement = new Vector3(0f, -0.6f, 0f);
     bird.runSpeed = 2f;
-    bird.detectionRadius = 7f;
+    bird.detectionRadius = 6f;
     JetpackGrunt jet = Enemy<JetpackGrunt>(enemies, "JetpackGrunt", new Vector3(120f, 0f, 0f), Platform.COLOR_TYPE.RED);
     jet.partsAnimator = Parts(jet, "Jetpack", out jet.spriteRenderer);
     jet.redPartsController = Make.Controller("JetpackRed", "Attack");
@@ -395,6 +395,24 @@ public static partial class LevelScenes {
         yield return "platform: " + platform.name + " " + platform.color + " x=" + platform._leftMostX.ToString("0.0", Inv)
           + ".." + platform._rightMostX.ToString("0.0", Inv) + " top=" + platform._topY.ToString("0.0", Inv);
       }
+    }
+    Dictionary<string, int> effects = new Dictionary<string, int>();
+    foreach (GameObject go in Engine.AllGameObjects()) {
+      string name = go.name.Replace("(Clone)", "");
+      if (!go.activeInHierarchy || name == go.name || go.GetComponent<PlayerInstance>() != null || name == "CoinEffect" || name == "Grave") {
+        continue;
+      }
+      if (go.GetComponent<Projectile>() != null) {
+        if (!go.GetComponent<SpriteRenderer>().enabled) {
+          continue;
+        }
+        yield return "projectile: " + name + " at (" + go.transform.position.x.ToString("0.0", Inv) + "," + go.transform.position.y.ToString("0.0", Inv) + ")";
+      } else {
+        effects[name] = effects.GetValueOrDefault(name) + 1;
+      }
+    }
+    if (effects.Count > 0) {
+      yield return "effects: " + string.Join(", ", effects.Select(e => e.Key + (e.Value > 1 ? " x" + e.Value : "")));
     }
     Camera camera = Camera.main;
     if (camera != null) {

@@ -4,9 +4,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The title scene, the persistent GameManager object and its sound hooks, the endless menu and the
-/// level-list menu. Each UI scene puts its screen under a root object named "Canvas"; the host's
-/// show lists that root's plain children (no Text or Image of their own) as panels. The world map
-/// scene is in MapScenes.
+/// level-list menu. Each UI scene puts its screen under a root object named "Canvas" (HostApp's
+/// show lists the plain children, without Text or Image, of a root named *Canvas as panels). The
+/// world map scene is in MapScenes.
 /// </summary>
 public static class MenuScenes {
 

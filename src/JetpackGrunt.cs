@@ -57,6 +57,7 @@ public class JetpackGrunt : AIInstance
 		ZTweenVector3 raiser = new ZTweenVector3(transform.position, transform.position + Vector3.up * yPos, _timeToRise, 
 		                                     EasingEquations.Ease.Linear, 0.5f);
 		raiser.OnUpdateFunc = (Vector3 val) => { _transform.position = val; };
+		raiser.Start();
 	}
 
 	protected override void PlayAttackSound ()
