@@ -137,6 +137,7 @@ public static partial class LevelScenes {
 
     GameObject end = Make.Go("EndMenu", canvas);
     EndMenuUI endMenu = Make.Add<EndMenuUI>(end);
+    ui.endMenu = endMenu;
     endMenu.title = Label("Title", end.transform, "");
     endMenu.levelUI = Make.Go("LevelUI", end.transform);
     endMenu.winLostText = Label("Result", endMenu.levelUI.transform, "");
@@ -201,7 +202,7 @@ public static partial class LevelScenes {
     holder.coinHolders = new SpecialCoinHolder.CoinHolder[types.Length];
     for (int t = 0; t < types.Length; t++) {
       GameObject set = Make.Go(types[t].ToString(), holder.transform);
-      float[] xs = { 31f, 66f, 109f, 123f };
+      float[] xs = { 33f, 66f, 109f, 123f };
       for (int i = 0; i < 4; i++) {
         AddCoin(set.transform, xs[i], xs[i] > 58f && xs[i] < 70f ? 1.6f : 0.6f, types[t], i);
       }
@@ -216,6 +217,7 @@ public static partial class LevelScenes {
     bird.runSpeed = 2f;
     bird.detectionRadius = 6f;
     JetpackGrunt jet = Enemy<JetpackGrunt>(enemies, "JetpackGrunt", new Vector3(120f, 0f, 0f), Platform.COLOR_TYPE.RED);
+    jet.detectionRadius = 5.5f;
     jet.partsAnimator = Parts(jet, "Jetpack", out jet.spriteRenderer);
     jet.redPartsController = Make.Controller("JetpackRed", "Attack");
     jet.bluePartsController = Make.Controller("JetpackBlue", "Attack");
@@ -234,7 +236,7 @@ public static partial class LevelScenes {
     RuntimeAnimatorController flag = new RuntimeAnimatorController("Checkpoint");
     flag.AddState("Idle");
     flag.AddState("RollDown", roll);
-    level.checkPoints = new[] { 35f, 103f, 136f }.Select((x, i) => {
+    level.checkPoints = new[] { 30f, 89f, 136f }.Select((x, i) => {
       GameObject go = Make.Go("Checkpoint" + i, p, new Vector3(x, 0.5f, 0f));
       Art(go, flag);
       return go.GetComponent<Animator>();
@@ -388,7 +390,9 @@ public static partial class LevelScenes {
     }
     foreach (AIInstance ai in level.characterParent.GetComponentsInChildren<AIInstance>()) {
       Vector3 pos = ai.transform.position;
-      yield return "enemy: " + ai.name + " " + ai.color + " " + ai.currentState + " at (" + pos.x.ToString("0.0", Inv) + "," + pos.y.ToString("0.0", Inv) + ")";
+      LaserGrunt laser = ai as LaserGrunt;
+      yield return "enemy: " + ai.name + " " + ai.color + " " + ai.currentState + " at (" + pos.x.ToString("0.0", Inv) + "," + pos.y.ToString("0.0", Inv) + ")"
+        + (laser != null && laser.laserCollisionScript.collider.enabled ? " laser=on" : "");
     }
     foreach (Platform platform in level.platformParent.GetComponentsInChildren<Platform>()) {
       if (platform.color != Platform.COLOR_TYPE.NORMAL) {

@@ -208,12 +208,18 @@ public class MenuTests {
   }
 
   [Fact]
-  public void ALevelWithAMoviePlaysItBeforeItsSceneLoads() {
+  public void LevelMoviesPlayBeforeTheLevelAndAfterItsCompletion() {
     Title("movie");
     string log = Logged("load MainMenuScene", "wait 1.5", "click LevelSelectButtonUI#12.OnSelected",
                         "click MainMenuUI.OnPlayButtonSelected", "wait 1.5");
     Assert.Contains("movie: Movies/SkyIntro.mp4", log);
     Assert.Equal("Level13", Engine.SceneName);
+
+    // The first level has an end movie: completed, its Menu button plays it, then the map loads.
+    Title("end-movie");
+    TestGame.Run("click LogoUI.OnStoryMode", "wait 3", "click LevelManager.OnScriptedLevelEnd", "wait 3");
+    Assert.Contains("movie: Movies/TrainingDone.mp4", Logged("click EndMenuUI.OnMenuBtn", "wait 2"));
+    Assert.Equal("MenuScene", Engine.SceneName);
   }
 
   [Fact]
