@@ -144,7 +144,7 @@ public static class HostApp {
 
   /// <summary>The screen as text: scene; panels (a CanvasGroup with alpha above 0, or a child
   /// without Text or Image of a root object named *Canvas); texts, not under a transparent
-  /// CanvasGroup; stars, maps, fader, audio, menu state, hero, score; then the boss and level
+  /// CanvasGroup, neither disabled nor faded out; stars, maps, fader, audio, menu state, hero, score; then the boss and level
   /// lines of BossScenes and LevelScenes.</summary>
   static List<string> Show() {
     List<string> lines = new List<string>();
@@ -165,7 +165,7 @@ public static class HostApp {
         continue;
       }
       Text text = go.GetComponent<Text>();
-      if (text != null && !string.IsNullOrEmpty(text.text)) {
+      if (text != null && text.enabled && text.color.a > 0 && !string.IsNullOrEmpty(text.text)) {
         lines.Add("text: " + PathOf(t) + ": " + text.text.Replace("\n", " / "));
       }
       StarsUI stars = go.GetComponent<StarsUI>();

@@ -8,14 +8,17 @@ using UnityEngine.UI;
 /// <summary>
 /// The scripted level scenes and the pieces every level scene shares (BuildCommon: camera, kill
 /// zone, pools, effects manager, in-game UI, LevelManager). Every scripted level has the same
-/// course, along x with the ground top at y 0 (the hero runs right at 6 units a second):
-///   x 0 start, coins; 20-23 a pit to jump; 40-46 a pit that needs the double jump; 52 a blue
-///   grunt; 58 a ledge one unit up to pull onto (the first checkpoint stands at 35); 76 a blue
-///   birdman dropping a bomb; 80-88 a raised blue platform that may switch to red (its coins only
-///   for a hero of its colour); 96-100 a shaft: a plain wall (bounce) and a hanging red wall
-///   (bounce when red, death when blue); 103 the second checkpoint; 106-112 a red bridge over a
-///   pit; 120 a red jetpack grunt; 128 a red laser grunt; 136 the last checkpoint ends the level.
-/// Tutorial levels stop at 18 (jump), 40.5 (double jump) and 91 (switch colour).
+/// course, along x with the ground top at y 0; the hero runs right at 6 units a second from about
+/// one second after the load:
+///   5-9 coins; 20-24 a pit to jump; 30 checkpoint; 40-47 a pit that needs the double jump; 52 a
+///   blue grunt; 58-70 a ledge one unit up to pull onto; 78 a blue birdman dropping a bomb; 80-88
+///   a raised blue platform with coins (it may switch to red); 89 checkpoint; 96-100 a shaft with
+///   a plain wall to bounce off and a hanging red wall (a bounce when red, death when blue); 92
+///   and 104 camera zones; 106-113 a red bridge over a pit; 120 a red jetpack grunt; 128 a red
+///   laser grunt; 136 the last checkpoint. Special coins 0-3 of each colour sit at 33, 66, 109, 123.
+/// A run through every mechanic from the load: wait 4, key Space, wait 3.2, key Space, wait 0.5,
+/// key Space, wait 6.45, key Space, wait 3, key K, wait 10. Tutorial levels instead stop the game
+/// at 18 (jump), 40.5 (double jump) and 91 (switch colour) until that key.
 /// </summary>
 public static partial class LevelScenes {
 
@@ -46,7 +49,7 @@ public static partial class LevelScenes {
 
     Make.Go("PoolingManager", null, typeof(PoolingManager));
     Make.Go("VFXManager", null, typeof(VFXManager));
-    BuildUI(StarCount(levelId).Length);
+    BuildUI(StarCount(levelId));
 
     LevelManager level = Make.Add<LevelManager>(Make.Go("LevelManager"));
     level.levelDataId = levelId;
@@ -58,15 +61,12 @@ public static partial class LevelScenes {
     return level;
   }
 
-  static int[] StarCount(string levelId) {
+  /// <summary>How many star thresholds the level has in LevelData.json.</summary>
+  static int StarCount(string levelId) {
     TextAsset data = Resources.Load("GameData/LevelData") as TextAsset;
     using JsonDocument json = JsonDocument.Parse(data.text);
-    foreach (JsonElement level in json.RootElement.GetProperty("levels").EnumerateArray()) {
-      if (level.GetProperty("levelId").GetString() == levelId) {
-        return level.GetProperty("starCount").EnumerateArray().Select(e => e.GetInt32()).ToArray();
-      }
-    }
-    return new[] { 3, 6, 9 };
+    JsonElement level = json.RootElement.GetProperty("levels").EnumerateArray().First(l => l.GetProperty("levelId").GetString() == levelId);
+    return level.GetProperty("starCount").GetArrayLength();
   }
 
   static Text Label(string name, Transform parent, string text) {
@@ -175,8 +175,8 @@ public static partial class LevelScenes {
     Transform p = level.platformParent;
 
     Ground(p, "Ground1", -8f, 20f);
-    Ground(p, "Ground2", 23f, 40f);
-    Ground(p, "Ground3", 46f, 58f);
+    Ground(p, "Ground2", 24f, 40f);
+    Ground(p, "Ground3", 47f, 58f);
     Solid(p, "Ledge", 58f, 70f, -3f, 1f, Platform.COLOR_TYPE.NORMAL);
     Ground(p, "Ground4", 70f, 106f);
     Platform raised = Solid(p, "RaisedBlue", 80f, 88f, 1.5f, 2f, Platform.COLOR_TYPE.BLUE);
@@ -187,10 +187,10 @@ public static partial class LevelScenes {
     raised.redEffect = Art(Make.Go("RedGlow", raised.transform), null).gameObject;
     Wall(p, "Wall", 99.5f, 0f, 4.5f, Vector3.left, Platform.COLOR_TYPE.NORMAL);
     Wall(p, "RedWall", 96f, 1.6f, 9f, Vector3.right, Platform.COLOR_TYPE.RED);
-    Solid(p, "RedBridge", 106f, 112f, -0.5f, 0f, Platform.COLOR_TYPE.RED);
-    Ground(p, "Ground5", 112f, 160f);
+    Solid(p, "RedBridge", 106f, 113f, -0.5f, 0f, Platform.COLOR_TYPE.RED);
+    Ground(p, "Ground5", 113f, 160f);
 
-    Transform coins = Make.Go("Coins", p).transform;
+    Transform coins = Make.Go("YellowCoins", p).transform;
     foreach (float x in new[] { 5f, 6f, 7f, 8f, 9f, 26f, 27f, 28f, 61f, 62f, 63f, 115f, 116f, 117f }) {
       AddCoin(coins, x, x > 58f && x < 70f ? 1.6f : 0.6f, Coin.TYPE.YELLOW, 0);
     }
@@ -376,7 +376,8 @@ public static partial class LevelScenes {
     int reached = level.checkPoints.Count(c => c != null && c.GetCurrentAnimatorStateInfo(0).IsName("RollDown"));
     yield return "level: " + level.levelDataId + " " + kind + " challenge=" + level.currentCoinType
       + " checkpoints=" + reached + "/" + level.checkPoints.Length
-      + (level.IsPaused() ? " paused" : "") + (level.IsCompleted() ? " completed" : "");
+      + (level.IsPaused() ? " paused" : "") + (level.IsCompleted() ? " completed" : "")
+      + (level.playerInstance != null && !level.playerInstance.gameObject.activeSelf ? " hero-hidden" : "");
     GameStarsUI stars = Engine.AllGameObjects().Select(go => go.GetComponent<GameStarsUI>()).FirstOrDefault(s => s != null);
     if (stars != null) {
       yield return "starbar: fill=" + stars.fill.fillAmount.ToString("0.00", Inv)

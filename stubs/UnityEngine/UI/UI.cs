@@ -18,6 +18,8 @@ namespace UnityEngine.UI {
   public class Image : Graphic {
 
     public Sprite sprite;
-    public float fillAmount = 1f;
+    float _fillAmount = 1f;
+    /// <summary>Kept between 0 and 1, as the engine does.</summary>
+    public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); } }
   }
 }
