@@ -20,21 +20,21 @@ public static class BossScenes {
     Engine.RegisterAsset("Characters/Bosses/Poseidon", PoseidonPrefab);
     Engine.RegisterAsset("Projectiles/PoseidonBlueProjectile", () => ProjectilePrefab("PoseidonBlueProjectile", Platform.COLOR_TYPE.BLUE));
     Engine.RegisterAsset("Projectiles/PoseidonRedProjectile", () => ProjectilePrefab("PoseidonRedProjectile", Platform.COLOR_TYPE.RED));
-    Engine.RegisterAsset(SectionPath + "Section_Flat", () => Section("Section_Flat", 12f, 0, true));
-    Engine.RegisterAsset(SectionPath + "Section_High", () => Section("Section_High", 12f, 1, true));
-    Engine.RegisterAsset(SectionPath + "Section_Step", () => Section("Section_Step", 12f, 2, true));
+    Engine.RegisterAsset(SectionPath + "Section_Flat", () => Section("Section_Flat", 16f, 0, true));
+    Engine.RegisterAsset(SectionPath + "Section_High", () => Section("Section_High", 16f, 1, true));
+    Engine.RegisterAsset(SectionPath + "Section_Step", () => Section("Section_Step", 16f, 2, true));
     Engine.RegisterAsset(SectionPath + "BossSection_A", () => Section("BossSection_A", 20f, 0, false));
     Engine.RegisterAsset(SectionPath + "BossSection_B", () => Section("BossSection_B", 20f, 3, false));
     Engine.RegisterAsset(SectionPath + "BossSection_C", () => Section("BossSection_C", 20f, 4, false));
   }
 
-  /// <summary>A boss level on generated flat sections; the boss type follows the level id.</summary>
+  /// <summary>A boss level on generated flat sections (the hero starts at x 0); the boss type
+  /// follows the level id: Cereberus comes from behind, Poseidon hovers ahead and above.</summary>
   public static void Boss(string levelId, string sceneName) {
     Engine.RegisterScene(sceneName, () => {
       LevelManager level = LevelScenes.BuildCommon(levelId);
       level.isScriptedLevel = false;
       level.isEndless = false;
-      level.startPos = new Vector3(0f, 0f, 0f);
       if (levelId == "POSEIDON") {
         level.bossType = LevelManager.BOSS_TYPE.POSEIDON;
         level.bossPos = new Vector3(2.5f, 3.5f, 0f);
@@ -52,8 +52,6 @@ public static class BossScenes {
       LevelManager level = LevelScenes.BuildCommon(levelId);
       level.isScriptedLevel = false;
       level.isEndless = true;
-      level.bossType = LevelManager.BOSS_TYPE.NONE;
-      level.startPos = new Vector3(0f, 0f, 0f);
       Generator(level, EndlessSections, 1f, 1f);
     });
   }
@@ -64,7 +62,7 @@ public static class BossScenes {
     level.specialCoinHolder = Make.Add<SpecialCoinHolder>(Make.Go("SpecialCoins", level.platformParent));
     level.specialCoinHolder.coinHolders = new SpecialCoinHolder.CoinHolder[0];
     PlatformGenerator generator = Make.Add<PlatformGenerator>(Make.Go("PlatformGenerator", level.platformParent));
-    generator.startPos = level.startPos + Vector3.left * 4f;
+    generator.startPos = level.startPos + Vector3.left * 2f;
     generator.numPlatformsToSpawn = 3;
     generator.platformDisplacement = displacement;
     generator.platformHeight = height;
@@ -194,7 +192,7 @@ public static class BossScenes {
   /// <summary>
   /// A section of the given length. Kinds: 0 flat ground; 1 ground with a raised colour-switching
   /// platform carrying coins; 2 ground that steps up one unit halfway (a ledge to pull up); 3 and 4
-  /// flat with coins in rows. An enemy of random colour stands near the end when asked.
+  /// flat with coins in rows. An enemy of random colour stands three quarters along when asked.
   /// </summary>
   static GameObject Section(string name, float length, int kind, bool enemy) {
     GameObject root = Make.Go(name);
@@ -222,7 +220,7 @@ public static class BossScenes {
       Coins(root, length / 2f + 1f, 1.6f, 2);
     }
     if (enemy) {
-      Enemy(root, new Vector3(length - 2f, endY, 0f));
+      Enemy(root, new Vector3(length * 0.75f, endY, 0f));
     }
     return root;
   }
@@ -286,6 +284,11 @@ public static class BossScenes {
       if (poseidon != null) {
         lines.Add("boss: POSEIDON health=" + PoseidonHealth(poseidon) + "/" + poseidon.maxHealth + " pos=" + Pos(go.transform.position));
       }
+      Projectile bomb = go.GetComponent<Projectile>();
+      if (bomb != null && go.activeInHierarchy && !go.GetComponent<SpriteRenderer>().enabled) {
+        // A landed bomb stays a trigger for a second: still deadly to a hero of another colour.
+        lines.Add("blast: " + bomb.color + " at " + Pos(go.transform.position));
+      }
       PlatformGroup group = go.GetComponent<PlatformGroup>();
       if (group != null && go.activeInHierarchy && PlatformGenerator.Instance != null && go.transform.parent == PlatformGenerator.Instance.transform) {
         float left = group.leftPivot.position.x, right = group.rightPivot.position.x;
@@ -305,10 +308,6 @@ public static class BossScenes {
     if (sections.Count > 0) {
       lines.Add("sections: " + sections.Count + " alive x=" + minX.ToString("0.0") + ".." + maxX.ToString("0.0"));
       lines.AddRange(sections);
-    }
-    PlayerInstance hero = level.playerInstance;
-    if (level.isEndless && hero != null) {
-      lines.Add("endless: distance=" + hero.GetScore() + " coins=" + hero.GetYellowCoins() + " kills=" + hero.GetEnemiesKilled());
     }
     return lines;
   }

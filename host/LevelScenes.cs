@@ -404,7 +404,8 @@ public static partial class LevelScenes {
     Dictionary<string, int> effects = new Dictionary<string, int>();
     foreach (GameObject go in Engine.AllGameObjects()) {
       string name = go.name.Replace("(Clone)", "");
-      if (!go.activeInHierarchy || name == go.name || go.GetComponent<PlayerInstance>() != null || name == "CoinEffect" || name == "Grave") {
+      if (!go.activeInHierarchy || name == go.name || go.GetComponent<PlayerInstance>() != null || name == "CoinEffect" || name == "Grave"
+          || go.GetComponent<PlatformGroup>() != null || go.GetComponent<Boss>() != null) {
         continue;
       }
       if (go.GetComponent<Projectile>() != null) {

@@ -197,8 +197,9 @@ public class Poseidon : Boss
 
 	void Die()
 	{
-		// Clears pending callbacks, including queued blasts and projectile spawns, before
-		// scheduling the level end and death effects.
+		// Stops the firing patterns and clears pending callbacks, including queued blasts and
+		// projectile spawns, before scheduling the level end and death effects.
+		CancelInvoke();
 		CallbackManager.Instance.clearAll();
 		PlatformGenerator.Instance.End();
 		GameCamera.Instance.End();
