@@ -18,8 +18,8 @@ public static class BossScenes {
   public static void RegisterAssets() {
     Engine.RegisterAsset("Characters/Bosses/Cereberus", CereberusPrefab);
     Engine.RegisterAsset("Characters/Bosses/Poseidon", PoseidonPrefab);
-    Engine.RegisterAsset("Projectiles/PoseidonBlueProjectile", () => ProjectilePrefab("PoseidonBlueProjectile", Platform.COLOR_TYPE.BLUE));
-    Engine.RegisterAsset("Projectiles/PoseidonRedProjectile", () => ProjectilePrefab("PoseidonRedProjectile", Platform.COLOR_TYPE.RED));
+    Engine.RegisterAsset("Projectiles/PoseidonBlueProjectile", () => LevelScenes.ProjectilePrefab("PoseidonBlueProjectile", Platform.COLOR_TYPE.BLUE, 0.6f, 0f));
+    Engine.RegisterAsset("Projectiles/PoseidonRedProjectile", () => LevelScenes.ProjectilePrefab("PoseidonRedProjectile", Platform.COLOR_TYPE.RED, 0.6f, 0f));
     Engine.RegisterAsset(SectionPath + "Section_Flat", () => Section("Section_Flat", 16f, 0, true));
     Engine.RegisterAsset(SectionPath + "Section_High", () => Section("Section_High", 16f, 1, true));
     Engine.RegisterAsset(SectionPath + "Section_Step", () => Section("Section_Step", 16f, 2, true));
@@ -70,37 +70,10 @@ public static class BossScenes {
     for (int i = 0; i < sections.Length; i++) {
       prefabs[i] = (GameObject)Resources.Load(SectionPath + sections[i]);
     }
-    Find<PoolingManager>().platforms = prefabs;
-  }
-
-  static T Find<T>() where T : Component {
-    foreach (GameObject go in Engine.AllGameObjects()) {
-      T component = go.GetComponent<T>();
-      if (component != null) {
-        return component;
-      }
-    }
-    return null;
+    Make.Find<PoolingManager>().platforms = prefabs;
   }
 
   // ---------------------------------------------------------------- prefabs
-
-  /// <summary>A sprite and an animator on one object, the animator starting on the first controller.</summary>
-  static Animator Art(GameObject go, RuntimeAnimatorController controller) {
-    SpriteRenderer renderer = Make.Add<SpriteRenderer>(go);
-    renderer.sprite = Make.Sprite(go.name);
-    Animator animator = Make.Add<Animator>(go);
-    animator.runtimeAnimatorController = controller;
-    return animator;
-  }
-
-  static BoxCollider2D Box(GameObject go, Vector2 size, Vector2 offset, bool trigger) {
-    BoxCollider2D box = Make.Add<BoxCollider2D>(go);
-    box.size = size;
-    box.offset = offset;
-    box.isTrigger = trigger;
-    return box;
-  }
 
   static GameObject CereberusPrefab() {
     GameObject root = Make.Go("Cereberus");
@@ -111,7 +84,7 @@ public static class BossScenes {
     boss.runSpeed = 10f;
     boss.jumpSpeed = 6.2f;
     boss.headCollisionOffset = 1.5f;
-    Box(root, new Vector2(2.5f, 2f), new Vector2(0f, 1f), true);
+    Make.Box(root, new Vector2(2.5f, 2f), new Vector2(0f, 1f), true);
 
     string[] colors = { "Red", "Blue" };
     string[] looks = { "Normal", "Damaged" };
@@ -122,7 +95,7 @@ public static class BossScenes {
     bodyView.fall = Make.Controller("BodyFall", colors);
     bodyView.laserJump = Make.Controller("BodyLaserJump", colors);
     bodyView.laserRun = Make.Controller("BodyLaserRun", "ColorCycle");
-    Art(body, bodyView.run);
+    Make.Art(body, bodyView.run);
     view.body = bodyView;
 
     CereberusHeadView[] heads = new CereberusHeadView[3];
@@ -133,7 +106,7 @@ public static class BossScenes {
       heads[i].jump = Make.Controller("HeadJump", looks);
       heads[i].fall = Make.Controller("HeadFall", looks);
       heads[i].laserJump = Make.Controller("HeadLaserJump", looks);
-      Art(head, heads[i].run);
+      Make.Art(head, heads[i].run);
     }
     view.head1 = heads[0];
     view.head2 = heads[1];
@@ -143,7 +116,7 @@ public static class BossScenes {
     CereberusArmView armView = Make.Add<CereberusArmView>(arm);
     armView.run = Make.Controller("ArmRun", "Normal");
     armView.grab = Make.Controller("ArmGrab", colors);
-    Art(arm, armView.run);
+    Make.Art(arm, armView.run);
     view.arm = armView;
 
     view.laserHolder = Make.Go("LaserHolder", root.transform).transform;
@@ -153,7 +126,7 @@ public static class BossScenes {
       lasers[i] = Make.Add<CereberusLaserView>(laser);
       lasers[i].laserJump = Make.Controller("LaserJump", colors);
       lasers[i].laserRun = Make.Controller("LaserRun", colors);
-      Art(laser, lasers[i].laserRun).GetComponent<SpriteRenderer>().enabled = false;
+      Make.Art(laser, lasers[i].laserRun).enabled = false;
     }
     view.laser1 = lasers[0];
     view.laser2 = lasers[1];
@@ -164,7 +137,7 @@ public static class BossScenes {
   static GameObject PoseidonPrefab() {
     GameObject root = Make.Go("Poseidon");
     root.layer = LayerMask.NameToLayer("Boss");
-    Make.Add<SpriteRenderer>(root).sprite = Make.Sprite("Poseidon");
+    Make.Art(root, null);
     Poseidon boss = Make.Add<Poseidon>(root);
     boss.blueExplosion = Make.Controller("CanonBlue", "Play");
     boss.redExplosion = Make.Controller("CanonRed", "Play");
@@ -173,19 +146,8 @@ public static class BossScenes {
     for (int i = 0; i < 4; i++) {
       GameObject pivot = Make.Go("Pivot" + i, root.transform, new Vector3(-1.5f + i, -0.5f, 0f));
       boss.pivots[i] = pivot;
-      boss.pivotAnimators[i] = Art(pivot, boss.blueExplosion);
+      boss.pivotAnimators[i] = Make.Art(pivot, boss.blueExplosion).GetComponent<Animator>();
     }
-    return root;
-  }
-
-  static GameObject ProjectilePrefab(string name, Platform.COLOR_TYPE color) {
-    GameObject root = Make.Go(name);
-    root.layer = LayerMask.NameToLayer("Projectile");
-    Make.Add<SpriteRenderer>(root).sprite = Make.Sprite(name);
-    Rigidbody2D body = Make.Add<Rigidbody2D>(root);
-    body.bodyType = RigidbodyType2D.Dynamic;
-    Box(root, new Vector2(0.6f, 0.6f), Vector2.zero, true);
-    Make.Add<Projectile>(root).color = color;
     return root;
   }
 
@@ -196,70 +158,40 @@ public static class BossScenes {
   /// </summary>
   static GameObject Section(string name, float length, int kind, bool enemy) {
     GameObject root = Make.Go(name);
+    Transform t = root.transform;
     PlatformGroup group = Make.Add<PlatformGroup>(root);
-    group.leftPivot = Make.Go("LeftPivot", root.transform, Vector3.zero).transform;
+    group.leftPivot = Make.Go("LeftPivot", t).transform;
     float endY = kind == 2 ? 1f : 0f;
-    group.rightPivot = Make.Go("RightPivot", root.transform, new Vector3(length, endY, 0f)).transform;
+    group.rightPivot = Make.Go("RightPivot", t, new Vector3(length, endY, 0f)).transform;
 
     if (kind == 2) {
-      Ground(root, "Ground1", 0f, length / 2f, 0f);
-      Ground(root, "Ground2", length / 2f, length, 1f);
+      LevelScenes.Ground(t, "Ground1", 0f, length / 2f);
+      LevelScenes.Ground(t, "Ground2", length / 2f, length, 1f);
     } else {
-      Ground(root, "Ground", 0f, length, 0f);
+      LevelScenes.Ground(t, "Ground", 0f, length);
     }
     if (kind == 1) {
-      Platform high = Ground(root, "HighPlatform", 3f, 7f, 2.5f);
+      Platform high = LevelScenes.Ground(t, "HighPlatform", 3f, 7f, 2.5f);
       high.color = Platform.COLOR_TYPE.BLUE;
       high.useColorSwitching = true;
       high.alternatePlatform = Make.Sprite("HighPlatformRed");
-      Coins(root, 4f, 3.2f, 3);
+      Coins(t, 4f, 3.2f, 3);
     }
     int coins = kind == 3 ? 6 : kind == 4 ? 4 : 3;
-    Coins(root, 2f, 0.6f, coins);
+    Coins(t, 2f, 0.6f, coins);
     if (kind == 2) {
-      Coins(root, length / 2f + 1f, 1.6f, 2);
+      Coins(t, length / 2f + 1f, 1.6f, 2);
     }
     if (enemy) {
-      Enemy(root, new Vector3(length * 0.75f, endY, 0f));
+      LevelScenes.Enemy<AIInstance>(t, "Grunt", new Vector3(length * 0.75f, endY, 0f), Platform.COLOR_TYPE.BLUE).randomizeCharacters = true;
     }
     return root;
   }
 
-  /// <summary>A NORMAL horizontal platform from x0 to x1 whose top is at y.</summary>
-  static Platform Ground(GameObject section, string name, float x0, float x1, float y) {
-    GameObject go = Make.Go(name, section.transform, new Vector3((x0 + x1) / 2f, y - 0.5f, 0f));
-    go.layer = LayerMask.NameToLayer("Platform");
-    Make.Add<SpriteRenderer>(go).sprite = Make.Sprite(name);
-    Box(go, new Vector2(x1 - x0, 1f), Vector2.zero, false);
-    Platform platform = Make.Add<Platform>(go);
-    platform.dirn = Platform.DIRN_TYPE.HORIZONTAL;
-    platform.upDirn = Vector3.up;
-    platform.lengthType = x1 - x0 > 8f ? Platform.LENGTH_TYPE.LONG : Platform.LENGTH_TYPE.MEDIUM;
-    return platform;
-  }
-
-  static void Coins(GameObject section, float x, float y, int count) {
+  static void Coins(Transform section, float x, float y, int count) {
     for (int i = 0; i < count; i++) {
-      GameObject go = Make.Go("Coin", section.transform, new Vector3(x + i * 1.2f, y, 0f));
-      go.layer = LayerMask.NameToLayer("Coin");
-      Make.Add<SpriteRenderer>(go).sprite = Make.Sprite("Coin");
-      Box(go, new Vector2(0.5f, 0.5f), Vector2.zero, true);
-      Make.Add<Coin>(go).type = Coin.TYPE.YELLOW;
+      LevelScenes.AddCoin(section, x + i * 1.2f, y, Coin.TYPE.YELLOW, 0);
     }
-  }
-
-  static void Enemy(GameObject section, Vector3 position) {
-    GameObject go = Make.Go("Grunt", section.transform, position);
-    go.layer = LayerMask.NameToLayer("Enemy");
-    string[] states = { "Idle", "Attack", "Death" };
-    AIInstance grunt = Make.Add<AIInstance>(go);
-    grunt.randomizeCharacters = true;
-    grunt.redController = Make.Controller("GruntRed", states);
-    grunt.blueController = Make.Controller("GruntBlue", states);
-    Art(go, grunt.blueController);
-    Make.Add<Rigidbody2D>(go).isKinematic = true;
-    Box(go, new Vector2(0.8f, 1.2f), new Vector2(0f, 0.6f), true);
-    Make.Add<CharacterView>(go);
   }
 
   // ---------------------------------------------------------------- show
@@ -277,17 +209,17 @@ public static class BossScenes {
       Cereberus cereberus = go.GetComponent<Cereberus>();
       if (cereberus != null) {
         lines.Add("boss: CEREBERUS state=" + cereberus.currentState + " sub=" + cereberus.currentSubState + " color="
-          + cereberus.color + " damage=" + cereberus.GetDamagedState() + " pos=" + Pos(go.transform.position)
+          + cereberus.color + " damage=" + cereberus.GetDamagedState() + " pos=" + LevelScenes.Pos(go.transform.position)
           + (go.activeInHierarchy ? "" : " hidden"));
       }
       Poseidon poseidon = go.GetComponent<Poseidon>();
       if (poseidon != null) {
-        lines.Add("boss: POSEIDON health=" + PoseidonHealth(poseidon) + "/" + poseidon.maxHealth + " pos=" + Pos(go.transform.position));
+        lines.Add("boss: POSEIDON health=" + PoseidonHealth(poseidon) + "/" + poseidon.maxHealth + " pos=" + LevelScenes.Pos(go.transform.position));
       }
       Projectile bomb = go.GetComponent<Projectile>();
       if (bomb != null && go.activeInHierarchy && !go.GetComponent<SpriteRenderer>().enabled) {
         // A landed bomb stays a trigger for a second: still deadly to a hero of another colour.
-        lines.Add("blast: " + bomb.color + " at " + Pos(go.transform.position));
+        lines.Add("blast: " + bomb.color + " at " + LevelScenes.Pos(go.transform.position));
       }
       PlatformGroup group = go.GetComponent<PlatformGroup>();
       if (group != null && go.activeInHierarchy && PlatformGenerator.Instance != null && go.transform.parent == PlatformGenerator.Instance.transform) {
@@ -315,9 +247,5 @@ public static class BossScenes {
   static int PoseidonHealth(Poseidon poseidon) {
     FieldInfo field = typeof(Poseidon).GetField("_currentHealth", BindingFlags.NonPublic | BindingFlags.Instance);
     return (int)field.GetValue(poseidon);
-  }
-
-  static string Pos(Vector3 p) {
-    return "(" + p.x.ToString("0.0") + "," + p.y.ToString("0.0") + ")";
   }
 }

@@ -23,9 +23,9 @@ public static partial class LevelScenes {
     Engine.RegisterAsset("Effects/OrionDeathEffect", () => DeathEffect("OrionDeathEffect"));
     foreach (string name in new[] { "Fire", "Lightning_Small", "Lightning_Medium", "Lightning_Long" }) {
       string effect = name;
-      Engine.RegisterAsset("Effects/" + effect, () => Art(Make.Go(effect), null).gameObject);
+      Engine.RegisterAsset("Effects/" + effect, () => Make.Art(Make.Go(effect), null).gameObject);
     }
-    Engine.RegisterAsset("Effects/AtomicExplosionEffect", () => Art(Make.Go("AtomicExplosionEffect"), Make.Controller("Explosion", "Blue", "Red")).gameObject);
+    Engine.RegisterAsset("Effects/AtomicExplosionEffect", () => Make.Art(Make.Go("AtomicExplosionEffect"), Make.Controller("Explosion", "Blue", "Red")).gameObject);
     Engine.RegisterAsset("Effects/CerberusExplosionEffect", () => {
       Effect2D effect = Effect("CerberusExplosionEffect", null, 1f);
       effect.playOnStart = true;
@@ -33,7 +33,7 @@ public static partial class LevelScenes {
     });
     Engine.RegisterAsset("Projectiles/BlueProjectile", () => ProjectilePrefab("BlueProjectile", Platform.COLOR_TYPE.BLUE));
     Engine.RegisterAsset("Projectiles/RedProjectile", () => ProjectilePrefab("RedProjectile", Platform.COLOR_TYPE.RED));
-    Engine.RegisterAsset(GravePrefab, () => Art(Make.Go("Grave"), null).gameObject);
+    Engine.RegisterAsset(GravePrefab, () => Make.Art(Make.Go("Grave"), null).gameObject);
   }
 
   /// <summary>Hero tuning, shared by both heroes.</summary>
@@ -49,7 +49,7 @@ public static partial class LevelScenes {
     root.layer = LayerMask.NameToLayer("Player");
     Rigidbody2D body = Make.Add<Rigidbody2D>(root);
     body.gravityScale = 2f;
-    Box(root, new Vector2(0.6f, 1.2f), new Vector2(0f, 0.625f), false);
+    Make.Box(root, new Vector2(0.6f, 1.2f), new Vector2(0f, 0.625f), false);
 
     PlayerInstance hero = Make.Add<PlayerInstance>(root);
     hero.runSpeed = RunSpeed;
@@ -62,7 +62,7 @@ public static partial class LevelScenes {
     view.regularController = Make.Controller(name + "Regular", "Idle", "Run", "Jump", "DoubleJump", "Fall", "Land", "Pull",
       "Attack", "Bounce_FaceLeft", "Bounce_FaceRight", "Run_Attack_Blue", "Run_Attack_Red", "Jump_Attack_Blue", "Jump_Attack_Red", "Death");
     view.deathController = Make.Controller(name + "Death", "Death");
-    Art(art, view.regularController);
+    Make.Art(art, view.regularController);
     hero.art = art.transform;
     view.blueEffect = Make.Add<ParticleSystem>(Make.Go("BlueEffect", root.transform, new Vector3(0f, 0.6f, 0f)));
     view.redEffect = Make.Add<ParticleSystem>(Make.Go("RedEffect", root.transform, new Vector3(0f, 0.6f, 0f)));
@@ -76,7 +76,7 @@ public static partial class LevelScenes {
   static Effect2D Effect(string name, string pool, float endTimer) {
     GameObject go = Make.Go(name);
     Effect2D effect = Make.Add<Effect2D>(go);
-    effect.spriteRenderer = Art(go, Make.Controller(name, "Play", "Blue", "Red"));
+    effect.spriteRenderer = Make.Art(go, Make.Controller(name, "Play", "Blue", "Red"));
     effect.animator = go.GetComponent<Animator>();
     effect.animName = "Play";
     effect.endTimer = endTimer;
@@ -102,7 +102,7 @@ public static partial class LevelScenes {
     Effect2D effect = Effect(name, null, 1f);
     effect.playOnStart = true;
     GameObject flyer = Make.Go("FlyToHud", effect.transform);
-    Art(flyer, null);
+    Make.Art(flyer, null);
     EffectTween tween = Make.Add<EffectTween>(flyer);
     tween.endScreenPos = new Vector3(Engine.ScreenWidth / 2f, Engine.ScreenHeight * 0.92f, 10f);
     tween.startDelay = 0.1f;
@@ -129,42 +129,22 @@ public static partial class LevelScenes {
   static GameObject DeathEffect(string name) {
     Effect2D effect = Effect(name, null, 2f);
     GameObject smoke = Make.Go("Smoke", effect.transform);
-    Art(smoke, null).enabled = false;
+    Make.Art(smoke, null).enabled = false;
     Make.Add<EnableAfterDelay>(smoke).delay = 0.3f;
     return effect.gameObject;
   }
 
-  /// <summary>A falling bomb: dynamic body, trigger box, sprite; it blows up on a platform.</summary>
-  static GameObject ProjectilePrefab(string name, Platform.COLOR_TYPE color) {
+  /// <summary>A falling bomb: sprite, dynamic body, trigger box of the given side; it blows up on a
+  /// platform, its hit effect hitY above it.</summary>
+  internal static GameObject ProjectilePrefab(string name, Platform.COLOR_TYPE color, float size = 0.4f, float hitY = 0.3f) {
     GameObject go = Make.Go(name);
     go.layer = LayerMask.NameToLayer("Projectile");
-    Art(go, null);
+    Make.Art(go, null);
     Make.Add<Rigidbody2D>(go).bodyType = RigidbodyType2D.Dynamic;
-    Box(go, new Vector2(0.4f, 0.4f), Vector2.zero, true);
+    Make.Box(go, new Vector2(size, size), Vector2.zero, true);
     Projectile projectile = Make.Add<Projectile>(go);
     projectile.color = color;
-    projectile.hitEffectDisplacement = new Vector3(0f, 0.3f, 0f);
+    projectile.hitEffectDisplacement = new Vector3(0f, hitY, 0f);
     return go;
-  }
-
-  // ---------------------------------------------------------------- pieces
-
-  /// <summary>A placeholder sprite named after the object, and an animator when a controller is
-  /// given; returns the renderer.</summary>
-  static SpriteRenderer Art(GameObject go, RuntimeAnimatorController controller, Vector2? size = null) {
-    SpriteRenderer renderer = Make.Add<SpriteRenderer>(go);
-    renderer.sprite = size == null ? Make.Sprite(go.name) : new Sprite(go.name, size.Value);
-    if (controller != null) {
-      Make.Add<Animator>(go).runtimeAnimatorController = controller;
-    }
-    return renderer;
-  }
-
-  static BoxCollider2D Box(GameObject go, Vector2 size, Vector2 offset, bool trigger) {
-    BoxCollider2D box = Make.Add<BoxCollider2D>(go);
-    box.size = size;
-    box.offset = offset;
-    box.isTrigger = trigger;
-    return box;
   }
 }

@@ -44,11 +44,11 @@ public static partial class LevelScenes {
     Make.Add<ScreenEffect>(cameraGo).screenMaterial = new Material("ScreenEffect");
 
     GameObject killZone = Make.Go("KillZone", null, new Vector3(0f, -6f, 0f));
-    Box(killZone, new Vector2(60f, 1f), Vector2.zero, false);
+    Make.Box(killZone, new Vector2(60f, 1f), Vector2.zero, false);
     Make.Add<KillZone>(killZone).isWater = false;
 
-    Make.Go("PoolingManager", null, typeof(PoolingManager));
-    Make.Go("VFXManager", null, typeof(VFXManager));
+    Make.Add<PoolingManager>(Make.Go("PoolingManager"));
+    Make.Add<VFXManager>(Make.Go("VFXManager"));
     BuildUI(StarCount(levelId));
 
     LevelManager level = Make.Add<LevelManager>(Make.Go("LevelManager"));
@@ -69,19 +69,6 @@ public static partial class LevelScenes {
     return level.GetProperty("starCount").GetArrayLength();
   }
 
-  static Text Label(string name, Transform parent, string text) {
-    Text label = Make.Go(name, parent).AddComponent<Text>();
-    label.text = text;
-    return label;
-  }
-
-  static Image Picture(string name, Transform parent, bool active = true) {
-    Image image = Make.Go(name, parent).AddComponent<Image>();
-    image.sprite = Make.Sprite(name);
-    image.gameObject.SetActive(active);
-    return image;
-  }
-
   static Sprite[] Sprites(string prefix, params string[] names) {
     return names.Select(n => Make.Sprite(prefix + n)).ToArray();
   }
@@ -94,77 +81,77 @@ public static partial class LevelScenes {
     string[] coinTypes = System.Enum.GetNames(typeof(Coin.TYPE)).Take(5).ToArray();
 
     Transform hud = Make.Go("Hud", canvas).transform;
-    ui.scoreText = Label("Score", hud, "0");
-    ui.coinText = Label("Coins", hud, "0");
-    ui.pauseBtn = Label("PauseButton", hud, "Pause").gameObject;
-    ui.playBtn = Label("PlayButton", hud, "Play").gameObject;
+    ui.scoreText = Make.Label("Score", hud, "0");
+    ui.coinText = Make.Label("Coins", hud, "0");
+    ui.pauseBtn = Make.Label("PauseButton", hud, "Pause").gameObject;
+    ui.playBtn = Make.Label("PlayButton", hud, "Play").gameObject;
     ui.playBtn.SetActive(false);
-    ui.cogRenderer = Picture("Cog", hud);
+    ui.cogRenderer = Make.Picture("Cog", hud);
     ui.cogRotateSprites = Sprites("Cog", "A", "B");
-    ui.introLabel = Label("IntroLabel", hud, "");
-    ui.introChallengeLabel = Label("IntroChallenge", hud, "Collect the four special coins");
-    ui.introChallengeCoin = Picture("IntroChallengeCoin", hud);
+    ui.introLabel = Make.Label("IntroLabel", hud, "");
+    ui.introChallengeLabel = Make.Label("IntroChallenge", hud, "Collect the four special coins");
+    ui.introChallengeCoin = Make.Picture("IntroChallengeCoin", hud);
     ui.highlights = new Image[4];
     for (int i = 0; i < 4; i++) {
-      ui.highlights[i] = Picture("SpecialCoin" + i, hud, false);
+      ui.highlights[i] = Make.Picture("SpecialCoin" + i, hud, false);
     }
     ui.highlightsPerColor = Sprites("Highlight", coinTypes);
-    ui.bgEffectAnimator = Make.Add<Animator>(Picture("BgEffect", hud).gameObject);
+    ui.bgEffectAnimator = Make.Add<Animator>(Make.Picture("BgEffect", hud).gameObject);
     ui.bgEffectAnimator.runtimeAnimatorController = Make.Controller("BgEffect", "BlueEffect", "RedEffect");
-    ui.screenFlash = Picture("ScreenFlash", hud, false);
+    ui.screenFlash = Make.Picture("ScreenFlash", hud, false);
 
     GameObject tutorial = Make.Go("Tutorial", canvas);
     ui.tutorialParent = tutorial;
-    ui.tutorialLeftSideBar = Picture("LeftSide", tutorial.transform);
-    ui.tutorialRightSideBar = Picture("RightSide", tutorial.transform);
-    ui.tutorialText = Label("Hint", tutorial.transform, "");
+    ui.tutorialLeftSideBar = Make.Picture("LeftSide", tutorial.transform);
+    ui.tutorialRightSideBar = Make.Picture("RightSide", tutorial.transform);
+    ui.tutorialText = Make.Label("Hint", tutorial.transform, "");
     tutorial.SetActive(false);
 
     ui.bossHealthBarHolder = Make.Go("BossBar", canvas);
-    ui.bossHealthBar = Picture("Fill", ui.bossHealthBarHolder.transform);
+    ui.bossHealthBar = Make.Picture("Fill", ui.bossHealthBarHolder.transform);
     ui.bossHealthBar.rectTransform.sizeDelta = new Vector2(1830f, 40f);
 
     // SimpleMenu hides itself on Awake, so it starts active.
     GameObject pause = Make.Go("PauseMenu", canvas);
     SimpleMenu menu = Make.Add<SimpleMenu>(pause);
     Make.Add<Animation>(pause);
-    menu.bg = Picture("Bg", pause.transform);
-    menu.label = Label("Title", pause.transform, "");
-    menu.resumeBtn = Label("ResumeButton", pause.transform, "Resume").gameObject;
-    menu.restartBtn = Label("RestartButton", pause.transform, "Restart").gameObject;
-    menu.menuBtn = Label("MenuButton", pause.transform, "Main menu").gameObject;
+    menu.bg = Make.Picture("Bg", pause.transform);
+    menu.label = Make.Label("Title", pause.transform, "");
+    menu.resumeBtn = Make.Label("ResumeButton", pause.transform, "Resume").gameObject;
+    menu.restartBtn = Make.Label("RestartButton", pause.transform, "Restart").gameObject;
+    menu.menuBtn = Make.Label("MenuButton", pause.transform, "Main menu").gameObject;
     ui.simpleMenu = menu;
 
     GameObject end = Make.Go("EndMenu", canvas);
     EndMenuUI endMenu = Make.Add<EndMenuUI>(end);
     ui.endMenu = endMenu;
-    endMenu.title = Label("Title", end.transform, "");
+    endMenu.title = Make.Label("Title", end.transform, "");
     endMenu.levelUI = Make.Go("LevelUI", end.transform);
-    endMenu.winLostText = Label("Result", endMenu.levelUI.transform, "");
-    endMenu.coinText = Label("Coins", endMenu.levelUI.transform, "");
+    endMenu.winLostText = Make.Label("Result", endMenu.levelUI.transform, "");
+    endMenu.coinText = Make.Label("Coins", endMenu.levelUI.transform, "");
     endMenu.starsUI = Make.Add<StarsUI>(Make.Go("Challenge", endMenu.levelUI.transform));
-    endMenu.starsUI.starHighlights = Enumerable.Range(0, 4).Select(i => Picture("Coin" + i, endMenu.starsUI.transform, false)).ToArray();
-    endMenu.starsUI.selectedHighlights = Enumerable.Range(1, 3).Select(i => Picture("Selected" + coinTypes[i], endMenu.starsUI.transform, false)).ToArray();
+    endMenu.starsUI.starHighlights = Enumerable.Range(0, 4).Select(i => Make.Picture("Coin" + i, endMenu.starsUI.transform, false)).ToArray();
+    endMenu.starsUI.selectedHighlights = Enumerable.Range(1, 3).Select(i => Make.Picture("Selected" + coinTypes[i], endMenu.starsUI.transform, false)).ToArray();
     endMenu.starsUI.coinSpriteTypes = Sprites("Coin", coinTypes);
     endMenu.bossUI = Make.Go("BossUI", end.transform);
-    endMenu.bossTitle = Label("Title", endMenu.bossUI.transform, "");
-    endMenu.bossWinLostText = Label("Result", endMenu.bossUI.transform, "");
+    endMenu.bossTitle = Make.Label("Title", endMenu.bossUI.transform, "");
+    endMenu.bossWinLostText = Make.Label("Result", endMenu.bossUI.transform, "");
     endMenu.endlessUI = Make.Go("EndlessUI", end.transform);
-    endMenu.endlessTitle = Label("Title", endMenu.endlessUI.transform, "");
-    endMenu.coins = Label("Coins", endMenu.endlessUI.transform, "");
-    endMenu.enemy = Label("Kills", endMenu.endlessUI.transform, "");
-    endMenu.score = Label("Score", endMenu.endlessUI.transform, "");
-    endMenu.menuBtn = Label("MenuButton", end.transform, "Menu").gameObject;
+    endMenu.endlessTitle = Make.Label("Title", endMenu.endlessUI.transform, "");
+    endMenu.coins = Make.Label("Coins", endMenu.endlessUI.transform, "");
+    endMenu.enemy = Make.Label("Kills", endMenu.endlessUI.transform, "");
+    endMenu.score = Make.Label("Score", endMenu.endlessUI.transform, "");
+    endMenu.menuBtn = Make.Label("MenuButton", end.transform, "Menu").gameObject;
     endMenu.restartBtn = Make.Go("RestartButton", end.transform);
-    endMenu.resumeText = Label("Label", endMenu.restartBtn.transform, "Restart");
-    endMenu.retryBtn = Label("TryAgainButton", end.transform, "Try again").gameObject;
+    endMenu.resumeText = Make.Label("Label", endMenu.restartBtn.transform, "Restart");
+    endMenu.retryBtn = Make.Label("TryAgainButton", end.transform, "Try again").gameObject;
     end.SetActive(false);
 
     GameObject starsGo = Make.Go("GameStars", canvas);
     GameStarsUI gameStars = Make.Add<GameStarsUI>(starsGo);
-    gameStars.fill = Picture("Fill", starsGo.transform);
+    gameStars.fill = Make.Picture("Fill", starsGo.transform);
     gameStars.fill.fillAmount = 0f;
-    gameStars.filledStars = Enumerable.Range(0, stars).Select(i => Picture("Star" + i, starsGo.transform, false).gameObject).ToArray();
+    gameStars.filledStars = Enumerable.Range(0, stars).Select(i => Make.Picture("Star" + i, starsGo.transform, false).gameObject).ToArray();
   }
 
   // ---------------------------------------------------------------- the course
@@ -183,8 +170,8 @@ public static partial class LevelScenes {
     raised.useColorSwitching = true;
     raised.alternatePlatform = Make.Sprite("RaisedRed");
     raised.alternatePlatformYAdjustment = 0.05f;
-    raised.blueEffect = Art(Make.Go("BlueGlow", raised.transform), null).gameObject;
-    raised.redEffect = Art(Make.Go("RedGlow", raised.transform), null).gameObject;
+    raised.blueEffect = Make.Art(Make.Go("BlueGlow", raised.transform), null).gameObject;
+    raised.redEffect = Make.Art(Make.Go("RedGlow", raised.transform), null).gameObject;
     Wall(p, "Wall", 99.5f, 0f, 4.5f, Vector3.left, Platform.COLOR_TYPE.NORMAL);
     Wall(p, "RedWall", 96f, 1.6f, 9f, Vector3.right, Platform.COLOR_TYPE.RED);
     Solid(p, "RedBridge", 106f, 113f, -0.5f, 0f, Platform.COLOR_TYPE.RED);
@@ -229,7 +216,7 @@ public static partial class LevelScenes {
     beam.layer = LayerMask.NameToLayer("Enemy");
     Make.Add<Rigidbody2D>(beam).isKinematic = true;
     laser.laserCollisionScript = Make.Add<OnPieceCollision>(beam);
-    laser.laserCollisionScript.collider = Box(beam, new Vector2(5f, 0.3f), new Vector2(-2.5f, 0.6f), true);
+    laser.laserCollisionScript.collider = Make.Box(beam, new Vector2(5f, 0.3f), new Vector2(-2.5f, 0.6f), true);
 
     SimpleMove roll = ScriptableObject.CreateInstance<SimpleMove>();
     roll.displacement = new Vector3(0f, -0.5f, 0f);
@@ -238,7 +225,7 @@ public static partial class LevelScenes {
     flag.AddState("RollDown", roll);
     level.checkPoints = new[] { 30f, 89f, 136f }.Select((x, i) => {
       GameObject go = Make.Go("Checkpoint" + i, p, new Vector3(x, 0.5f, 0f));
-      Art(go, flag);
+      Make.Art(go, flag);
       return go.GetComponent<Animator>();
     }).ToArray();
 
@@ -261,7 +248,7 @@ public static partial class LevelScenes {
     }).ToArray();
     scroller.parallaxSpeed = 0.5f;
     BackgroundParallaxer clouds = Make.Add<BackgroundParallaxer>(Make.Go("Clouds", bg, new Vector3(0f, 6f, 0f)));
-    Art(clouds.gameObject, null, new Vector2(40f, 2f));
+    Make.Art(clouds.gameObject, null, new Vector2(40f, 2f));
     clouds.currentParallaxSpeed = 0.3f;
     clouds.xThreshold = 20f;
     BackgroundPlacer graves = Make.Add<BackgroundPlacer>(Make.Go("Graves", bg));
@@ -273,9 +260,9 @@ public static partial class LevelScenes {
     graves.maxScale = 1.2f;
   }
 
-  /// <summary>A NORMAL ground platform from x0 to x1 with its top at y 0, one unit thick.</summary>
-  static Platform Ground(Transform parent, string name, float x0, float x1) {
-    return Solid(parent, name, x0, x1, -1f, 0f, Platform.COLOR_TYPE.NORMAL);
+  /// <summary>A NORMAL ground platform from x0 to x1 with its top at y, one unit thick.</summary>
+  internal static Platform Ground(Transform parent, string name, float x0, float x1, float y = 0f) {
+    return Solid(parent, name, x0, x1, y - 1f, y, Platform.COLOR_TYPE.NORMAL);
   }
 
   /// <summary>A horizontal platform filling the box x0..x1, y0..y1 (on the "Platform" layer, as
@@ -302,18 +289,18 @@ public static partial class LevelScenes {
     GameObject go = Make.Go(name, parent, new Vector3((x0 + x1) / 2f, (y0 + y1) / 2f, 0f));
     go.layer = LayerMask.NameToLayer("Platform");
     Vector2 size = new Vector2(x1 - x0, y1 - y0);
-    Art(go, null, size);
-    Box(go, size, Vector2.zero, false);
+    Make.Art(go, null, size);
+    Make.Box(go, size, Vector2.zero, false);
     Platform platform = Make.Add<Platform>(go);
     platform.color = color;
     return platform;
   }
 
-  static void AddCoin(Transform parent, float x, float y, Coin.TYPE type, int index) {
+  internal static void AddCoin(Transform parent, float x, float y, Coin.TYPE type, int index) {
     GameObject go = Make.Go(type == Coin.TYPE.YELLOW ? "Coin" : type + "Coin" + index, parent, new Vector3(x, y, 0f));
     go.layer = LayerMask.NameToLayer("Coin");
-    Art(go, null);
-    Box(go, new Vector2(0.5f, 0.5f), Vector2.zero, true);
+    Make.Art(go, null);
+    Make.Box(go, new Vector2(0.5f, 0.5f), Vector2.zero, true);
     Coin coin = Make.Add<Coin>(go);
     coin.type = type;
     coin.index = index;
@@ -321,18 +308,18 @@ public static partial class LevelScenes {
 
   /// <summary>An enemy: sprite and animator (the controller of its colour), the AI script, a
   /// kinematic body, a trigger box over its body and a CharacterView.</summary>
-  static T Enemy<T>(Transform parent, string name, Vector3 position, Platform.COLOR_TYPE color) where T : AIInstance {
+  internal static T Enemy<T>(Transform parent, string name, Vector3 position, Platform.COLOR_TYPE color) where T : AIInstance {
     GameObject go = Make.Go(name, parent, position);
     go.layer = LayerMask.NameToLayer("Enemy");
     string[] states = { "Idle", "Attack", "Death" };
     RuntimeAnimatorController blue = Make.Controller(name + "Blue", states), red = Make.Controller(name + "Red", states);
-    Art(go, color == Platform.COLOR_TYPE.RED ? red : blue);
+    Make.Art(go, color == Platform.COLOR_TYPE.RED ? red : blue);
     T ai = Make.Add<T>(go);
     ai.color = color;
     ai.blueController = blue;
     ai.redController = red;
     Make.Add<Rigidbody2D>(go).isKinematic = true;
-    Box(go, new Vector2(0.8f, 1.2f), new Vector2(0f, 0.6f), true);
+    Make.Box(go, new Vector2(0.8f, 1.2f), new Vector2(0f, 0.6f), true);
     Make.Add<CharacterView>(go);
     return ai;
   }
@@ -341,7 +328,7 @@ public static partial class LevelScenes {
   /// hidden until then.</summary>
   static Animator Parts(AIInstance ai, string name, out SpriteRenderer renderer) {
     GameObject go = Make.Go(name, ai.transform, new Vector3(0f, 0.6f, 0f));
-    renderer = Art(go, Make.Controller(name, "Attack"));
+    renderer = Make.Art(go, Make.Controller(name, "Attack"));
     renderer.enabled = false;
     return go.GetComponent<Animator>();
   }
@@ -378,7 +365,7 @@ public static partial class LevelScenes {
       + " checkpoints=" + reached + "/" + level.checkPoints.Length
       + (level.IsPaused() ? " paused" : "") + (level.IsCompleted() ? " completed" : "")
       + (level.playerInstance != null && !level.playerInstance.gameObject.activeSelf ? " hero-hidden" : "");
-    GameStarsUI stars = Engine.AllGameObjects().Select(go => go.GetComponent<GameStarsUI>()).FirstOrDefault(s => s != null);
+    GameStarsUI stars = Make.Find<GameStarsUI>();
     if (stars != null) {
       yield return "starbar: fill=" + stars.fill.fillAmount.ToString("0.00", Inv)
         + " stars=" + stars.filledStars.Count(s => s.activeSelf) + "/" + stars.filledStars.Length;
@@ -390,9 +377,8 @@ public static partial class LevelScenes {
       yield return "special: " + level.currentCoinType + " " + string.Join(",", got) + " (" + got.Sum() + "/4)";
     }
     foreach (AIInstance ai in level.characterParent.GetComponentsInChildren<AIInstance>()) {
-      Vector3 pos = ai.transform.position;
       LaserGrunt laser = ai as LaserGrunt;
-      yield return "enemy: " + ai.name + " " + ai.color + " " + ai.currentState + " at (" + pos.x.ToString("0.0", Inv) + "," + pos.y.ToString("0.0", Inv) + ")"
+      yield return "enemy: " + ai.name + " " + ai.color + " " + ai.currentState + " at " + Pos(ai.transform.position)
         + (laser != null && laser.laserCollisionScript.collider.enabled ? " laser=on" : "");
     }
     foreach (Platform platform in level.platformParent.GetComponentsInChildren<Platform>()) {
@@ -412,7 +398,7 @@ public static partial class LevelScenes {
         if (!go.GetComponent<SpriteRenderer>().enabled) {
           continue;
         }
-        yield return "projectile: " + name + " at (" + go.transform.position.x.ToString("0.0", Inv) + "," + go.transform.position.y.ToString("0.0", Inv) + ")";
+        yield return "projectile: " + name + " at " + Pos(go.transform.position);
       } else {
         effects[name] = effects.GetValueOrDefault(name) + 1;
       }
@@ -425,5 +411,10 @@ public static partial class LevelScenes {
       yield return "camera: size=" + camera.orthographicSize.ToString("0.00", Inv) + " x=" + camera.transform.position.x.ToString("0.0", Inv)
         + " y=" + camera.transform.position.y.ToString("0.0", Inv);
     }
+  }
+
+  /// <summary>"(x,y)" to a tenth.</summary>
+  internal static string Pos(Vector3 p) {
+    return "(" + p.x.ToString("0.0", Inv) + "," + p.y.ToString("0.0", Inv) + ")";
   }
 }

@@ -24,20 +24,6 @@ public static class MenuScenes {
     MapScenes.Register();
   }
 
-  /// <summary>A child object holding a UI Text.</summary>
-  public static Text Label(string name, Transform parent, string text) {
-    Text label = Make.Go(name, parent).AddComponent<Text>();
-    label.text = text;
-    return label;
-  }
-
-  /// <summary>A child object holding a UI Image with a placeholder sprite.</summary>
-  public static Image Picture(string name, Transform parent) {
-    Image image = Make.Go(name, parent).AddComponent<Image>();
-    image.sprite = Make.Sprite(name);
-    return image;
-  }
-
   // Persistent object
   // =================
 
@@ -45,29 +31,28 @@ public static class MenuScenes {
   /// effect sources, the twelve music clips) and MovieManager on one object.</summary>
   static GameObject BuildGameManager(bool isFromTitleScene) {
     GameObject go = Make.Go("GameManager");
-    go.AddComponent<GameManager>().isFromTitleScene = isFromTitleScene;
-    go.AddComponent<PersistantDataManager>();
+    Make.Add<GameManager>(go).isFromTitleScene = isFromTitleScene;
+    Make.Add<PersistantDataManager>(go);
 
-    AudioManager audio = go.AddComponent<AudioManager>();
-    audio.musicSourceIntro = Make.Go("MusicIntro", go.transform).AddComponent<AudioSource>();
-    audio.musicSourceLoop = Make.Go("MusicLoop", go.transform).AddComponent<AudioSource>();
+    AudioManager audio = Make.Add<AudioManager>(go);
+    audio.musicSourceIntro = Make.Add<AudioSource>(Make.Go("MusicIntro", go.transform));
+    audio.musicSourceLoop = Make.Add<AudioSource>(Make.Go("MusicLoop", go.transform));
     audio.musicSourceLoop.loop = true;
     audio.numSfxSources = 4;
-    audio.menuIntro = Make.Clip("menu_intro", 4f);
-    audio.menuLoop = Make.Clip("menu_loop", 30f);
-    audio.level1Intro = Make.Clip("level1_intro", 3f);
-    audio.level1Loop = Make.Clip("level1_loop", 30f);
-    audio.boss1Intro = Make.Clip("boss1_intro", 3f);
-    audio.boss1Loop = Make.Clip("boss1_loop", 30f);
-    audio.level2Intro = Make.Clip("level2_intro", 3f);
-    audio.level2Loop = Make.Clip("level2_loop", 30f);
-    audio.boss2Intro = Make.Clip("boss2_intro", 3f);
-    audio.boss2Loop = Make.Clip("boss2_loop", 30f);
-    audio.endlessIntro = Make.Clip("endless_intro", 3f);
-    audio.endlessLoop = Make.Clip("endless_loop", 30f);
+    (audio.menuIntro, audio.menuLoop) = Music("menu", 4f);
+    (audio.level1Intro, audio.level1Loop) = Music("level1");
+    (audio.boss1Intro, audio.boss1Loop) = Music("boss1");
+    (audio.level2Intro, audio.level2Loop) = Music("level2");
+    (audio.boss2Intro, audio.boss2Loop) = Music("boss2");
+    (audio.endlessIntro, audio.endlessLoop) = Music("endless");
 
-    go.AddComponent<MovieManager>().introMovie = IntroMovie;
+    Make.Add<MovieManager>(go).introMovie = IntroMovie;
     return go;
+  }
+
+  /// <summary>A music's intro clip and its 30 second loop.</summary>
+  static (AudioClip, AudioClip) Music(string name, float introLength = 3f) {
+    return (Make.Clip(name + "_intro", introLength), Make.Clip(name + "_loop", 30f));
   }
 
   /// <summary>One entry per event of each of the six enums, each with one short clip.</summary>
@@ -104,28 +89,28 @@ public static class MenuScenes {
     BuildFader();
 
     GameObject canvas = Make.Go("Canvas");
-    LogoUI logo = canvas.AddComponent<LogoUI>();
-    logo.bg = canvas.AddComponent<Image>();
-    Label("Logo", canvas.transform, "RUNNER");
-    Label("StoryButton", canvas.transform, "Story");
-    logo.endless = Label("EndlessButton", canvas.transform, "Endless").gameObject;
-    logo.endlessLocked = Label("EndlessLocked", canvas.transform, "Endless (locked)").gameObject;
-    logo.resetDataBtn = Label("ResetDataButton", canvas.transform, "Reset data").gameObject;
+    LogoUI logo = Make.Add<LogoUI>(canvas);
+    logo.bg = Make.Add<Image>(canvas);
+    Make.Label("Logo", canvas.transform, "RUNNER");
+    Make.Label("StoryButton", canvas.transform, "Story");
+    logo.endless = Make.Label("EndlessButton", canvas.transform, "Endless").gameObject;
+    logo.endlessLocked = Make.Label("EndlessLocked", canvas.transform, "Endless (locked)").gameObject;
+    logo.resetDataBtn = Make.Label("ResetDataButton", canvas.transform, "Reset data").gameObject;
     // LogoUI shows these once the intro movie has played.
     logo.endless.SetActive(false);
     logo.endlessLocked.SetActive(false);
     logo.resetDataBtn.SetActive(false);
 
-    Make.Go("MovieTool").AddComponent<MovieTool>().streamingAssetsPath = IntroMovie;
+    Make.Add<MovieTool>(Make.Go("MovieTool")).streamingAssetsPath = IntroMovie;
   }
 
   /// <summary>ScreenFader with a black full-screen image and a loading label (kept across scenes).</summary>
   static void BuildFader() {
     GameObject go = Make.Go("ScreenFader");
-    ScreenFader fader = go.AddComponent<ScreenFader>();
-    fader.bg = Make.Go("Bg", go.transform).AddComponent<Image>();
+    ScreenFader fader = Make.Add<ScreenFader>(go);
+    fader.bg = Make.Add<Image>(Make.Go("Bg", go.transform));
     fader.bg.color = Color.black;
-    fader.label = Label("Label", go.transform, "Loading...").gameObject;
+    fader.label = Make.Label("Label", go.transform, "Loading...").gameObject;
     fader.label.SetActive(false);
   }
 
@@ -135,29 +120,29 @@ public static class MenuScenes {
   /// <summary>EndlessMenuUI with one card (CanvasGroup, Animation, EndlessItemUI) per endless level.</summary>
   static void BuildEndless() {
     GameObject canvas = Make.Go("Canvas");
-    EndlessMenuUI menu = canvas.AddComponent<EndlessMenuUI>();
-    Label("Title", canvas.transform, "Infinity Mode");
+    EndlessMenuUI menu = Make.Add<EndlessMenuUI>(canvas);
+    Make.Label("Title", canvas.transform, "Infinity Mode");
     GameObject card1 = EndlessCard("Endless1", canvas.transform, "ENDLESS");
     menu.endless1CG = card1.GetComponent<CanvasGroup>();
     menu.endless1Anim = card1.GetComponent<Animation>();
     GameObject card2 = EndlessCard("Endless2", canvas.transform, "ENDLESS_WHALER");
     menu.endless2CG = card2.GetComponent<CanvasGroup>();
     menu.endless2Anim = card2.GetComponent<Animation>();
-    Label("StoryButton", canvas.transform, "Story mode");
+    Make.Label("StoryButton", canvas.transform, "Story mode");
   }
 
   static GameObject EndlessCard(string name, Transform parent, string levelId) {
     GameObject card = Make.Go(name, parent);
-    card.AddComponent<CanvasGroup>().alpha = 0;
-    card.AddComponent<Animation>().clip = new AnimationClip(name + "_in");
-    EndlessItemUI item = card.AddComponent<EndlessItemUI>();
+    Make.Add<CanvasGroup>(card).alpha = 0;
+    Make.Add<Animation>(card).clip = new AnimationClip(name + "_in");
+    EndlessItemUI item = Make.Add<EndlessItemUI>(card);
     item.levelId = levelId;
-    Label("Name", card.transform, Registry.LevelName(levelId));
+    Make.Label("Name", card.transform, Registry.LevelName(levelId));
     item.scoreLabels = new Text[3];
     for (int i = 0; i < 3; i++) {
-      item.scoreLabels[i] = Label("Best" + (i + 1), card.transform, "");
+      item.scoreLabels[i] = Make.Label("Best" + (i + 1), card.transform, "");
     }
-    Label("PlayButton", card.transform, "Play");
+    Make.Label("PlayButton", card.transform, "Play");
     return card;
   }
 
@@ -167,21 +152,21 @@ public static class MenuScenes {
   /// <summary>MainMenuUI: a parent for the level buttons, the two mode images and Play.</summary>
   static void BuildLevelList() {
     GameObject canvas = Make.Go("Canvas");
-    MainMenuUI menu = canvas.AddComponent<MainMenuUI>();
+    MainMenuUI menu = Make.Add<MainMenuUI>(canvas);
     menu.levelButtonParent = Make.Go("LevelButtons", canvas.transform).transform;
-    menu.storyModeImage = Picture("StoryMode", canvas.transform);
-    Label("Label", menu.storyModeImage.transform, "Story");
-    menu.endlessModeImage = Picture("EndlessMode", canvas.transform);
-    Label("Label", menu.endlessModeImage.transform, "Endless");
-    Label("PlayButton", canvas.transform, "Play");
+    menu.storyModeImage = Make.Picture("StoryMode", canvas.transform);
+    Make.Label("Label", menu.storyModeImage.transform, "Story");
+    menu.endlessModeImage = Make.Picture("EndlessMode", canvas.transform);
+    Make.Label("Label", menu.endlessModeImage.transform, "Endless");
+    Make.Label("PlayButton", canvas.transform, "Play");
   }
 
   /// <summary>LevelSelectButtonUI with its label on the button and a border image.</summary>
   static GameObject BuildLevelButton() {
     GameObject go = Make.Go("LevelButton");
-    LevelSelectButtonUI button = go.AddComponent<LevelSelectButtonUI>();
-    button.label = go.AddComponent<Text>();
-    button.border = Picture("Border", go.transform);
+    LevelSelectButtonUI button = Make.Add<LevelSelectButtonUI>(go);
+    button.label = Make.Add<Text>(go);
+    button.border = Make.Picture("Border", go.transform);
     return go;
   }
 }

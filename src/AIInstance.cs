@@ -71,7 +71,7 @@ public class AIInstance : CharacterInstance {
 
         // Different colours kill the player; the same colour kills this enemy.
         if (charInstance.color != color) {
-            charInstance.Die(charInstance.color);
+            charInstance.Die(color);
         } else {
             // Must run before the state change, since it returns early once the state is already
             // DEATH; this keeps repeat triggers from scoring twice.

@@ -491,8 +491,9 @@ public class AudioManager : MonoBehaviour
         _musicSwitchDelay = intro.length - _musicFadeTime;
         _musicSwitchTimer = Time.realtimeSinceStartup;
 
-        // The previous cross-fade left this source at volume 0, so it is raised back to 1.
-        musicSourceIntro.volume = 1.0f;
+        // The previous cross-fade left this source at volume 0, so it is raised back to full volume
+        // while audio is on.
+        musicSourceIntro.volume = _isAudioOn ? 1.0f : 0.0f;
         musicSourceIntro.Play();
     }
 
@@ -514,7 +515,7 @@ public class AudioManager : MonoBehaviour
             musicSourceIntro.Stop();
         };
 
-        ZTweenFloat inT = new ZTweenFloat(0, 1, _musicFadeTime);
+        ZTweenFloat inT = new ZTweenFloat(0, _isAudioOn ? 1 : 0, _musicFadeTime);
         inT.onUpdateFunc = (float val) =>
         {
             musicSourceLoop.volume = val;

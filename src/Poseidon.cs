@@ -146,6 +146,7 @@ public class Poseidon : Boss
 
 	void FireExplosion(int pivot, Platform.COLOR_TYPE colorType)
 	{
+		if(_isDisabled) return;
 		Show(pivot, true);
 		RuntimeAnimatorController controller = (colorType == Platform.COLOR_TYPE.BLUE) ? blueExplosion : redExplosion;
 		pivotAnimators[pivot].runtimeAnimatorController = controller;

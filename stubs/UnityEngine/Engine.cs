@@ -44,7 +44,8 @@ namespace UnityEngine {
     /// phase Began and mouse button 0 is down.</summary>
     public static void Touch(Vector2 screenPosition) { Input.AddTouch(screenPosition); }
 
-    /// <summary>Sends OnApplicationQuit to every live behaviour.</summary>
+    /// <summary>Sends OnApplicationPause(true), as a device does when the game leaves the screen,
+    /// then OnApplicationQuit, to every live behaviour.</summary>
     public static void Quit() { Runtime.Quit(); }
 
     /// <summary>Destroys every object (DontDestroyOnLoad ones too, messages sent), forgets cached

@@ -223,6 +223,9 @@ namespace UnityEngine {
 
     internal static void Quit() {
       foreach (MonoBehaviour b in Behaviours.ToArray()) {
+        if (!b._destroyed) { Messages.Invoke(b, "OnApplicationPause", new object[] { true }, false); }
+      }
+      foreach (MonoBehaviour b in Behaviours.ToArray()) {
         if (!b._destroyed) { Messages.Invoke(b, "OnApplicationQuit", null, false); }
       }
     }
