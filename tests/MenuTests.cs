@@ -201,7 +201,9 @@ public class MenuTests {
   [Fact]
   public void MenuMusicGoesFromIntroToLoopAndSoundsPlayOnTheEffectRing() {
     Assert.Contains("music=menu_intro", Title("audio"));
-    Assert.Contains("music=menu_loop", TestGame.Run("wait 4", "show"));
+    AudioManager.Instance.EnableAudio(false);
+    Assert.Contains("music=menu_loop(muted)", TestGame.Run("wait 4", "show"));
+    AudioManager.Instance.EnableAudio(true);
     TestGame.Run("click LogoUI.OnStoryMode", "wait 0.1");
     AudioSource[] sources = GameManager.Instance.GetComponentsInChildren<AudioSource>();
     Assert.Contains(sources, s => s.name == "sfx_0" && s.isPlaying && s.clip.name == "start_game");
