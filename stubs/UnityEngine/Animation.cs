@@ -1,6 +1,5 @@
-// Stand-in for the game engine: the legacy Animation component and AnimationClip (data only: which
-// clip was played last).
-using System;
+// Stand-in for the game engine: the legacy Animation component and AnimationClip (data only: nothing
+// plays).
 
 namespace UnityEngine {
 
@@ -8,22 +7,15 @@ namespace UnityEngine {
 
     public AnimationClip clip;
 
-    [NonSerialized] string _played;
-
     /// <summary>Plays the default clip; false when there is none.</summary>
     public bool Play() {
-      if (clip == null) { return false; }
-      _played = clip.name;
-      return true;
+      return clip != null;
     }
 
-    /// <summary>Plays the clip of that name.</summary>
+    /// <summary>Plays the clip of that name (always found here).</summary>
     public bool Play(string animation) {
-      _played = animation;
       return true;
     }
-
-    public bool IsPlaying(string name) { return _played != null && _played == name; }
   }
 
   public class AnimationClip : Object {

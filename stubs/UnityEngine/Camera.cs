@@ -6,9 +6,7 @@ namespace UnityEngine {
 
   public class Camera : Behaviour {
 
-    public bool orthographic = true;
     public float orthographicSize = 5f;
-    public Color backgroundColor = Color.black;
 
     static readonly List<Camera> _cameras = new List<Camera>();
     static RenderTexture _source, _destination;

@@ -37,7 +37,7 @@ namespace UnityEngine {
       for (int i = 0; i < frames; i++) { Frame(); }
     }
 
-    /// <summary>The key counts as pressed (GetKeyDown, GetKey) during the next frame only.</summary>
+    /// <summary>The key counts as pressed (GetKeyDown) during the next frame only.</summary>
     public static void PressKey(KeyCode key) { Input.Press(key); }
 
     /// <summary>A touch begins at that screen point: during the next frame Input.touches holds it with
@@ -87,7 +87,7 @@ namespace UnityEngine {
       return beside;
     }
 
-    /// <summary>Name of the scene last loaded (also SceneManager.GetActiveScene().name).</summary>
+    /// <summary>Name of the scene last loaded.</summary>
     public static string SceneName { get { return Runtime.SceneName; } }
 
     /// <summary>Every live object in the loaded scenes (DontDestroyOnLoad ones included), in creation

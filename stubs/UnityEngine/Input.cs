@@ -13,7 +13,7 @@ namespace UnityEngine {
     internal static void Press(KeyCode key) { _pendingKeys.Add(key); }
 
     internal static void AddTouch(Vector2 position) {
-      _pendingTouches.Add(new Touch { position = position, phase = TouchPhase.Began, fingerId = _pendingTouches.Count });
+      _pendingTouches.Add(new Touch { position = position, phase = TouchPhase.Began });
     }
 
     /// <summary>At the start of a frame: what was fed since the last frame becomes the input.</summary>
@@ -32,7 +32,6 @@ namespace UnityEngine {
     }
 
     public static bool GetKeyDown(KeyCode key) { return _keys.Contains(key); }
-    public static bool GetKey(KeyCode key) { return _keys.Contains(key); }
 
     /// <summary>Button 0 is down during a frame that holds a touch.</summary>
     public static bool GetMouseButton(int button) { return button == 0 && _touches.Length > 0; }
@@ -43,7 +42,6 @@ namespace UnityEngine {
   }
 
   public struct Touch {
-    public int fingerId;
     public Vector2 position;
     public TouchPhase phase;
   }

@@ -35,11 +35,6 @@ namespace UnityEngine {
       return -1;
     }
 
-    /// <summary>The name of the layer, "" if it has none.</summary>
-    public static string LayerToName(int layer) {
-      return layer >= 0 && layer < Names.Length && Names[layer] != null ? Names[layer] : "";
-    }
-
     /// <summary>The mask with a bit for each named layer (unknown names are skipped).</summary>
     public static int GetMask(params string[] layerNames) {
       int mask = 0;

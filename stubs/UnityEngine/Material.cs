@@ -17,13 +17,5 @@ namespace UnityEngine {
     }
 
     public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
-
-    /// <summary>The colour set under that name, white if none.</summary>
-    public Color GetColor(string propertyName) {
-      return _colors.TryGetValue(propertyName, out Color c) ? c : Color.white;
-    }
-
-    /// <summary>The main colour, "_Color".</summary>
-    public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
   }
 }

@@ -47,10 +47,8 @@ namespace UnityEngine {
         Debug.LogException(e);
         return null;
       }
-      if (asCoroutine && result is IEnumerator routine && !b._destroyed) { Scheduler.Start(b, routine, method); }
+      if (asCoroutine && result is IEnumerator routine && !b._destroyed) { Scheduler.Start(b, routine); }
       return result;
     }
-
-    internal static bool Has(MonoBehaviour b, string method) { return Find(b.GetType(), method, 0) != null; }
   }
 }

@@ -8,17 +8,12 @@ namespace UnityEngine {
 
     internal bool _awoken, _enableSent, _started;
 
-    public Coroutine StartCoroutine(IEnumerator routine) { return Scheduler.Start(this, routine, null); }
+    public Coroutine StartCoroutine(IEnumerator routine) { return Scheduler.Start(this, routine); }
 
     public Coroutine StartCoroutine(string methodName) {
       object result = Messages.Invoke(this, methodName, new object[0], false);
-      return result is IEnumerator routine ? Scheduler.Start(this, routine, methodName) : null;
+      return result is IEnumerator routine ? Scheduler.Start(this, routine) : null;
     }
-
-    public void StopCoroutine(Coroutine routine) { Scheduler.Stop(this, c => c == routine); }
-    public void StopCoroutine(IEnumerator routine) { Scheduler.Stop(this, c => c._root == routine); }
-    public void StopCoroutine(string methodName) { Scheduler.Stop(this, c => c._methodName == methodName); }
-    public void StopAllCoroutines() { Scheduler.Stop(this, c => true); }
 
     /// <summary>Calls the method of that name after time seconds of game time.</summary>
     public void Invoke(string methodName, float time) { Scheduler.AddInvoke(this, methodName, time, 0f); }

@@ -61,7 +61,7 @@ namespace UnityEngine {
     }
 
     static bool IsLive(Rigidbody2D body) {
-      return body != null && body.simulated && body.gameObject.activeInHierarchy;
+      return body != null && body.gameObject.activeInHierarchy;
     }
 
     /// <summary>The enabled colliders of active objects, in registration order.</summary>
@@ -178,8 +178,8 @@ namespace UnityEngine {
         SendBoth(c.a, "OnTrigger" + phase + "2D", c.b);
         SendBoth(c.b, "OnTrigger" + phase + "2D", c.a);
       } else {
-        SendBoth(c.a, "OnCollision" + phase + "2D", new Collision2D(c.b, c.a));
-        SendBoth(c.b, "OnCollision" + phase + "2D", new Collision2D(c.a, c.b));
+        SendBoth(c.a, "OnCollision" + phase + "2D", new Collision2D(c.b));
+        SendBoth(c.b, "OnCollision" + phase + "2D", new Collision2D(c.a));
       }
     }
 

@@ -1,7 +1,5 @@
-// Stand-in for the game engine: Quaternion, a rotation (identity, Euler angles in the engine's
-// Z-then-X-then-Y order, composition, rotating a vector, inverse).
-using System;
-
+// Stand-in for the game engine: Quaternion, a rotation (identity, composition, rotating a vector,
+// inverse).
 namespace UnityEngine {
 
   public struct Quaternion {
@@ -11,38 +9,6 @@ namespace UnityEngine {
     public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
     public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-    public static Quaternion Euler(float x, float y, float z) {
-      Quaternion qx = Axis(x, 1f, 0f, 0f), qy = Axis(y, 0f, 1f, 0f), qz = Axis(z, 0f, 0f, 1f);
-      return qy * qx * qz;
-    }
-
-    public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
-    static Quaternion Axis(float degrees, float ax, float ay, float az) {
-      double half = degrees * Mathf.Deg2Rad / 2.0;
-      float s = (float)Math.Sin(half);
-      return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
-    }
-
-    /// <summary>The Euler angles (degrees, each in [0, 360)) that Euler turns back into this
-    /// rotation.</summary>
-    public Vector3 eulerAngles {
-      get {
-        double m12 = 2.0 * (y * z - w * x);
-        double m02 = 2.0 * (x * z + w * y), m22 = 1.0 - 2.0 * (x * x + y * y);
-        double m10 = 2.0 * (x * y + w * z), m11 = 1.0 - 2.0 * (x * x + z * z);
-        double ex = Math.Asin(Math.Max(-1.0, Math.Min(1.0, -m12)));
-        double ey = Math.Atan2(m02, m22), ez = Math.Atan2(m10, m11);
-        return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-      }
-      set { this = Euler(value); }
-    }
-
-    static float Degrees(double radians) {
-      float d = (float)(radians * Mathf.Rad2Deg) % 360f;
-      return d < 0f ? d + 360f : d;
-    }
 
     public static Quaternion Inverse(Quaternion q) {
       float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;

@@ -8,7 +8,6 @@ namespace UnityEngine {
 
     public bool enabled = true;
     public string sortingLayerName = "Default";
-    public int sortingOrder;
     public Material sharedMaterial;
 
     [NonSerialized] Material _material;

@@ -21,7 +21,6 @@ namespace UnityEngine {
     [SerializeField] RigidbodyType2D _bodyType = RigidbodyType2D.Dynamic;
     public float mass = 1f;
     public float gravityScale = 1f;
-    public bool simulated = true;
     public float angularVelocity;
 
     [NonSerialized] Vector2 _velocity;

@@ -231,8 +231,6 @@ namespace UnityEngine {
     }
 
     internal static void Reset() {
-      _pendingScene = null;
-      _destroyQueue.Clear();
       Mode = BuildMode.Normal;
       Suppress = 0;
       foreach (GameObject go in AllObjects.ToArray()) {

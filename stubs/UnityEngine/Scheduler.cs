@@ -25,13 +25,13 @@ namespace UnityEngine {
       _invokes.Clear();
     }
 
-    internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName) {
+    internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine) {
       if (routine == null) { return null; }
       if (!owner.gameObject.activeInHierarchy) {
         Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
         return null;
       }
-      Coroutine co = new Coroutine { _owner = owner, _root = routine, _methodName = methodName };
+      Coroutine co = new Coroutine { _owner = owner };
       co._stack.Push(routine);
       _coroutines.Add(co);
       Step(co);

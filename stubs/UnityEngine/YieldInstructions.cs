@@ -9,8 +9,6 @@ namespace UnityEngine {
   /// <summary>A running coroutine; yielding it waits until it ends.</summary>
   public sealed class Coroutine : YieldInstruction {
     internal MonoBehaviour _owner;
-    internal IEnumerator _root;
-    internal string _methodName;
     internal readonly System.Collections.Generic.Stack<IEnumerator> _stack = new System.Collections.Generic.Stack<IEnumerator>();
     internal bool _done;
     internal int _kind;            // 0 next frame, 1 game time, 2 end of frame, 3 another coroutine
