@@ -13,7 +13,7 @@ public static partial class LevelScenes {
   public static void RegisterAssets() {
     Engine.RegisterAsset("Characters/Heroes/Orion", () => Hero("Orion"));
     Engine.RegisterAsset("Characters/Heroes/Raven", () => Hero("Raven"));
-    Engine.RegisterAsset(PlayerInstance.LAND_EFFECT, () => Effect("LandEffect", PlayerInstance.LAND_EFFECT, 0.5f));
+    Engine.RegisterAsset(PlayerInstance.LAND_EFFECT, () => Effect("LandEffect", PlayerInstance.LAND_EFFECT, 0.5f).gameObject);
     Engine.RegisterAsset(Coin.COIN_COLLECT_EFFECT, () => Sparkle(Effect("Coin_Collect", Coin.COIN_COLLECT_EFFECT, 1f)));
     Engine.RegisterAsset(Coin.COIN_COLLECT_EFFECT_BLUE, () => SpecialCollect("Coin_Collect_Blue"));
     Engine.RegisterAsset(Coin.COIN_COLLECT_EFFECT_PURPLE, () => SpecialCollect("Coin_Collect_Purple"));

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A pool of copies of one original (a GameObject, or a component's object). Idle copies are
+/// A pool of copies of one original GameObject. Idle copies are
 /// inactive under the pool's parent; the pool grows by one copy when every copy is out.
 /// </summary>
 public class PoolingSystem<T> where T : Object
@@ -54,7 +54,6 @@ public class PoolingSystem<T> where T : Object
 
 	static GameObject GameObjectOf(T element)
 	{
-		Component component = element as Component;
-		return component != null ? component.gameObject : element as GameObject;
+		return element as GameObject;
 	}
 }

@@ -20,9 +20,7 @@ namespace UnityEngine {
 
     internal static Object Instantiate(Object original) {
       if (original == null) { throw new ArgumentException("The Object you want to instantiate is null."); }
-      GameObject source = original as GameObject;
-      if (original is Component comp) { source = comp.gameObject; }
-      if (source == null) { return CloneOther(original); }
+      GameObject source = (GameObject)original;
 
       var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
       var pairs = new List<KeyValuePair<Component, Component>>();
@@ -44,7 +42,7 @@ namespace UnityEngine {
         Runtime.Suppress--;
       }
       Runtime.RefreshTree(root);
-      return map[original];
+      return root;
     }
 
     static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs) {
@@ -72,14 +70,6 @@ namespace UnityEngine {
         t._children.Add(childCopy._transform);
       }
       return go;
-    }
-
-    /// <summary>Instantiate of an asset that is no GameObject (a ScriptableObject, a Material...).</summary>
-    static Object CloneOther(Object original) {
-      Object copy = (Object)New(original.GetType());
-      CopyFields(original, copy, new Dictionary<Object, Object>(), 0);
-      copy.name = original.name + "(Clone)";
-      return copy;
     }
 
     static object New(Type type) {

@@ -15,8 +15,6 @@ namespace UnityEngine {
     public static Object Load(string path) {
       if (Cache.TryGetValue(path, out Object cached) && cached != null) { return cached; }
       Object asset = Builders.TryGetValue(path, out Func<Object> build) ? Runtime.BuildAsset(build) : LoadFile(path);
-      // A prefab loads as its GameObject, also when the builder hands back one of its components.
-      if (asset is Component component) { asset = component.gameObject; }
       if (asset != null) {
         if (string.IsNullOrEmpty(asset.name)) { asset.name = Path.GetFileName(path); }
         Cache[path] = asset;
