@@ -97,7 +97,7 @@ namespace UnityEngine {
         if (move.x != 0f || move.y != 0f) { Move(live, body, move); }
         if (body.bodyType == RigidbodyType2D.Dynamic) { Resolve(live, body, move); }
       }
-      SendContacts(LiveColliders());
+      SendContacts(live);
     }
 
     static void Move(List<Live> live, Rigidbody2D body, Vector2 delta) {
