@@ -184,18 +184,21 @@ public static partial class LevelScenes {
     foreach (float x in new[] { 82f, 83f, 84f, 85f, 86f }) {
       AddCoin(coins, x, 2.6f, Coin.TYPE.YELLOW, 0);
     }
-    SpecialCoinHolder holder = Make.Add<SpecialCoinHolder>(Make.Go("SpecialCoins", p));
-    Coin.TYPE[] types = { Coin.TYPE.BLUE, Coin.TYPE.PURPLE, Coin.TYPE.WHITE };
-    holder.coinHolders = new SpecialCoinHolder.CoinHolder[types.Length];
-    for (int t = 0; t < types.Length; t++) {
-      GameObject set = Make.Go(types[t].ToString(), holder.transform);
-      float[] xs = { 33f, 66f, 109f, 123f };
-      for (int i = 0; i < 4; i++) {
-        AddCoin(set.transform, xs[i], xs[i] > 58f && xs[i] < 70f ? 1.6f : 0.6f, types[t], i);
+    // Tutorials have no challenge modes, so no special coins.
+    if (!isTutorial) {
+      SpecialCoinHolder holder = Make.Add<SpecialCoinHolder>(Make.Go("SpecialCoins", p));
+      Coin.TYPE[] types = { Coin.TYPE.BLUE, Coin.TYPE.PURPLE, Coin.TYPE.WHITE };
+      holder.coinHolders = new SpecialCoinHolder.CoinHolder[types.Length];
+      for (int t = 0; t < types.Length; t++) {
+        GameObject set = Make.Go(types[t].ToString(), holder.transform);
+        float[] xs = { 33f, 66f, 109f, 123f };
+        for (int i = 0; i < 4; i++) {
+          AddCoin(set.transform, xs[i], xs[i] > 58f && xs[i] < 70f ? 1.6f : 0.6f, types[t], i);
+        }
+        holder.coinHolders[t] = new SpecialCoinHolder.CoinHolder { type = types[t], holder = set };
       }
-      holder.coinHolders[t] = new SpecialCoinHolder.CoinHolder { type = types[t], holder = set };
+      level.specialCoinHolder = holder;
     }
-    level.specialCoinHolder = holder;
 
     Transform enemies = level.characterParent;
     Enemy<AIInstance>(enemies, "Grunt", new Vector3(52f, 0f, 0f), Platform.COLOR_TYPE.BLUE);

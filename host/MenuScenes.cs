@@ -12,6 +12,8 @@ public static class MenuScenes {
 
   /// <summary>Scene of the level-list menu (MainMenuUI); no script loads it by name.</summary>
   public const string LevelListScene = "MainMenuScene";
+  /// <summary>Scene holding only MovieTool (plays the intro movie on a phone); no script loads it by name.</summary>
+  public const string MovieScene = "MovieScene";
   public const string IntroMovie = "Movies/Intro.mp4";
 
   public static void Register() {
@@ -20,6 +22,7 @@ public static class MenuScenes {
     Engine.RegisterScene(Registry.TitleScene, BuildTitle);
     Engine.RegisterScene("EndlessScene", BuildEndless);
     Engine.RegisterScene(LevelListScene, BuildLevelList);
+    Engine.RegisterScene(MovieScene, () => Make.Add<MovieTool>(Make.Go("MovieTool")).streamingAssetsPath = IntroMovie);
     Engine.RegisterAsset("UI/LevelSelectButton", BuildLevelButton);
     MapScenes.Register();
   }
@@ -83,7 +86,7 @@ public static class MenuScenes {
   // Title
   // =====
 
-  /// <summary>The persistent objects, the fader, the logo screen (LogoUI) and MovieTool.</summary>
+  /// <summary>The persistent objects, the fader and the logo screen (LogoUI).</summary>
   static void BuildTitle() {
     BuildGameManager(true);
     BuildFader();
@@ -100,8 +103,6 @@ public static class MenuScenes {
     logo.endless.SetActive(false);
     logo.endlessLocked.SetActive(false);
     logo.resetDataBtn.SetActive(false);
-
-    Make.Add<MovieTool>(Make.Go("MovieTool")).streamingAssetsPath = IntroMovie;
   }
 
   /// <summary>ScreenFader with a black full-screen image and a loading label (kept across scenes).</summary>

@@ -118,6 +118,11 @@ public class MenuTests {
                     + "5=CHALLENGE_WHITE 6=COMPLETED 7..9=UNLOCKED 10=COMPLETED 11=UNLOCKED", show);
     Assert.Contains("map: Sky 12=UNLOCKED 13=UNLOCKED* 14..23=LOCKED-", show);
     Assert.Contains("text: Canvas/SelectMenu/Title: Wind Stairs", show);
+
+    // A replayed tutorial has no challenge coins to take, so it stays COMPLETED.
+    TestGame.Run("click MapNodeUI#0.OnClick", "click SelectMenuUI.StartLevel", "wait 8.5", "key Space", "wait 3.2", "key Space",
+      "wait 1", "key Space", "wait 9.5", "key K", "wait 12", "click EndMenuUI.OnMenuBtn", "wait 4");
+    Assert.Contains("map: Land 0=COMPLETED* 1..2=UNLOCKED", TestGame.Run("show"));
   }
 
   [Fact]

@@ -10,12 +10,6 @@ namespace UnityEngine {
     /// <summary>An empty material of that name (host constructor).</summary>
     public Material(string name) { this.name = name; }
 
-    /// <summary>A copy of source's name and colours.</summary>
-    public Material(Material source) {
-      name = source.name;
-      _colors = new Dictionary<string, Color>(source._colors);
-    }
-
     public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
   }
 }

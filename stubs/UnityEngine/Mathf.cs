@@ -5,9 +5,6 @@ namespace UnityEngine {
 
   public static class Mathf {
 
-    public const float PI = 3.14159274f;
-    public const float Deg2Rad = PI / 180f;
-    public const float Rad2Deg = 57.29578f;
     public const float Infinity = float.PositiveInfinity;
 
     public static float Abs(float f) { return Math.Abs(f); }

@@ -8,16 +8,14 @@ namespace UnityEngine {
 
     public bool enabled = true;
     public string sortingLayerName = "Default";
-    public Material sharedMaterial;
 
     [NonSerialized] Material _material;
 
-    /// <summary>The renderer's own material: made on first use as a copy of sharedMaterial.</summary>
+    /// <summary>The renderer's own material: made on first use.</summary>
     public Material material {
       get {
         if (_material == null) {
-          _material = sharedMaterial != null ? new Material(sharedMaterial) : new Material("Default");
-          _material.name += " (Instance)";
+          _material = new Material("Default (Instance)");
         }
         return _material;
       }
