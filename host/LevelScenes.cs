@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,7 +14,8 @@ using UnityEngine.UI;
 ///   a raised blue platform with coins (it may switch to red); 89 checkpoint; 96-100 a shaft with
 ///   a plain wall to bounce off and a hanging red wall (a bounce when red, death when blue); 92
 ///   and 104 camera zones; 106-113 a red bridge over a pit; 120 a red jetpack grunt; 128 a red
-///   laser grunt; 136 the last checkpoint. Special coins 0-3 of each colour sit at 33, 66, 109, 123.
+///   laser grunt; 136 the last checkpoint. Special coins 0-3 of each colour sit at 33, 66, 109, 123
+///   (not in tutorials).
 /// A run through every mechanic from the load: wait 4, key Space, wait 3.2, key Space, wait 0.5,
 /// key Space, wait 6.45, key Space, wait 3, key K, wait 10. Tutorial levels instead stop the game
 /// at 18 (jump), 40.5 (double jump) and 91 (switch colour) until that key.
@@ -49,7 +49,7 @@ public static partial class LevelScenes {
 
     Make.Add<PoolingManager>(Make.Go("PoolingManager"));
     Make.Add<VFXManager>(Make.Go("VFXManager"));
-    BuildUI(StarCount(levelId));
+    BuildUI(Registry.StarCount(levelId));
 
     LevelManager level = Make.Add<LevelManager>(Make.Go("LevelManager"));
     level.levelDataId = levelId;
@@ -59,14 +59,6 @@ public static partial class LevelScenes {
     level.playerType = LevelManager.PLAYER_TYPE.RAVEN;
     level.checkPoints = new Animator[0];
     return level;
-  }
-
-  /// <summary>How many star thresholds the level has in LevelData.json.</summary>
-  static int StarCount(string levelId) {
-    TextAsset data = Resources.Load("GameData/LevelData") as TextAsset;
-    using JsonDocument json = JsonDocument.Parse(data.text);
-    JsonElement level = json.RootElement.GetProperty("levels").EnumerateArray().First(l => l.GetProperty("levelId").GetString() == levelId);
-    return level.GetProperty("starCount").GetArrayLength();
   }
 
   static Sprite[] Sprites(string prefix, params string[] names) {
@@ -179,7 +171,7 @@ public static partial class LevelScenes {
 
     Transform coins = Make.Go("YellowCoins", p).transform;
     foreach (float x in new[] { 5f, 6f, 7f, 8f, 9f, 26f, 27f, 28f, 61f, 62f, 63f, 115f, 116f, 117f }) {
-      AddCoin(coins, x, x > 58f && x < 70f ? 1.6f : 0.6f, Coin.TYPE.YELLOW, 0);
+      AddCoin(coins, x, CoinHeight(x), Coin.TYPE.YELLOW, 0);
     }
     foreach (float x in new[] { 82f, 83f, 84f, 85f, 86f }) {
       AddCoin(coins, x, 2.6f, Coin.TYPE.YELLOW, 0);
@@ -188,12 +180,12 @@ public static partial class LevelScenes {
     if (!isTutorial) {
       SpecialCoinHolder holder = Make.Add<SpecialCoinHolder>(Make.Go("SpecialCoins", p));
       Coin.TYPE[] types = { Coin.TYPE.BLUE, Coin.TYPE.PURPLE, Coin.TYPE.WHITE };
+      float[] xs = { 33f, 66f, 109f, 123f };
       holder.coinHolders = new SpecialCoinHolder.CoinHolder[types.Length];
       for (int t = 0; t < types.Length; t++) {
         GameObject set = Make.Go(types[t].ToString(), holder.transform);
-        float[] xs = { 33f, 66f, 109f, 123f };
-        for (int i = 0; i < 4; i++) {
-          AddCoin(set.transform, xs[i], xs[i] > 58f && xs[i] < 70f ? 1.6f : 0.6f, types[t], i);
+        for (int i = 0; i < xs.Length; i++) {
+          AddCoin(set.transform, xs[i], CoinHeight(xs[i]), types[t], i);
         }
         holder.coinHolders[t] = new SpecialCoinHolder.CoinHolder { type = types[t], holder = set };
       }
@@ -297,6 +289,11 @@ public static partial class LevelScenes {
     Platform platform = Make.Add<Platform>(go);
     platform.color = color;
     return platform;
+  }
+
+  /// <summary>Coins float 0.6 above the ground, or above the ledge from 58 to 70.</summary>
+  static float CoinHeight(float x) {
+    return x > 58f && x < 70f ? 1.6f : 0.6f;
   }
 
   internal static void AddCoin(Transform parent, float x, float y, Coin.TYPE type, int index) {

@@ -14,6 +14,7 @@ public static class Registry {
 
   static bool _isRegistered;
   static readonly Dictionary<string, string> _levelNames = new Dictionary<string, string>();
+  static readonly Dictionary<string, int> _starCounts = new Dictionary<string, int>();
 
   /// <summary>Runs once; later calls do nothing (registrations outlive Engine.Reset).</summary>
   public static void RegisterAll() {
@@ -22,19 +23,16 @@ public static class Registry {
     }
     _isRegistered = true;
 
-    TextAsset levelData = Resources.Load("GameData/LevelData") as TextAsset;
-    using JsonDocument json = JsonDocument.Parse(levelData.text);
-    JsonElement levels = json.RootElement.GetProperty("levels");
-    foreach (JsonElement level in levels.EnumerateArray()) {
-      _levelNames[level.GetProperty("levelId").GetString()] = level.GetProperty("levelName").GetString();
-    }
-
     MenuScenes.Register();
     LevelScenes.RegisterAssets();
     BossScenes.RegisterAssets();
 
-    foreach (JsonElement level in levels.EnumerateArray()) {
+    TextAsset levelData = Resources.Load("GameData/LevelData") as TextAsset;
+    using JsonDocument json = JsonDocument.Parse(levelData.text);
+    foreach (JsonElement level in json.RootElement.GetProperty("levels").EnumerateArray()) {
       string levelId = level.GetProperty("levelId").GetString();
+      _levelNames[levelId] = level.GetProperty("levelName").GetString();
+      _starCounts[levelId] = level.GetProperty("starCount").GetArrayLength();
       string sceneName = level.GetProperty("sceneName").GetString();
       if (level.GetProperty("isBossLevel").GetBoolean()) {
         BossScenes.Boss(levelId, sceneName);
@@ -49,5 +47,10 @@ public static class Registry {
   /// <summary>The levelName of a level id in LevelData.json.</summary>
   public static string LevelName(string levelId) {
     return _levelNames[levelId];
+  }
+
+  /// <summary>How many star thresholds a level has in LevelData.json.</summary>
+  public static int StarCount(string levelId) {
+    return _starCounts[levelId];
   }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game engine: Physics2D, a plain 2D physics of axis-aligned boxes - bodies fall and
 // move, non-trigger boxes stop dynamic bodies, trigger and collision messages, raycasts.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 
@@ -225,11 +226,8 @@ namespace UnityEngine {
         }
         hits.Add(new RaycastHit2D { collider = c, distance = near, point = origin + d * near });
       }
-      // List.Sort is not stable; ties keep registration order through the index.
-      List<int> order = new List<int>();
-      for (int i = 0; i < hits.Count; i++) { order.Add(i); }
-      order.Sort((x, y) => hits[x].distance != hits[y].distance ? hits[x].distance.CompareTo(hits[y].distance) : x.CompareTo(y));
-      return order.ConvertAll(i => hits[i]);
+      // OrderBy is stable: ties keep registration order.
+      return hits.OrderBy(h => h.distance).ToList();
     }
 
     /// <summary>Narrows [near, far] to where the ray is between min and max on one axis.</summary>
