@@ -110,7 +110,7 @@ public static partial class LevelScenes {
     return Sparkle(effect);
   }
 
-  /// <summary>The glow every coin carries; EffectRandomizer jitters it around the coin once.</summary>
+  /// <summary>The glow every coin carries; EffectRandomizer jitters it around the coin every half second.</summary>
   static GameObject CoinEffect() {
     GameObject go = Make.Go("CoinEffect");
     Make.Add<ParticleSystem>(go);

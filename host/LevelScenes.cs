@@ -197,7 +197,8 @@ public static partial class LevelScenes {
     BirdmanGrunt bird = Enemy<BirdmanGrunt>(enemies, "Birdman", new Vector3(78f, 4f, 0f), Platform.COLOR_TYPE.BLUE);
     bird.displacement = new Vector3(0f, -0.6f, 0f);
     bird.runSpeed = 2f;
-    bird.detectionRadius = 6f;
+    bird.detectionRadius = 7f;
+    bird.timeDelayToFire = 0.25f;
     JetpackGrunt jet = Enemy<JetpackGrunt>(enemies, "JetpackGrunt", new Vector3(120f, 0f, 0f), Platform.COLOR_TYPE.RED);
     jet.detectionRadius = 5.5f;
     jet.partsAnimator = Parts(jet, "Jetpack", out jet.spriteRenderer);

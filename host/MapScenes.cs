@@ -57,7 +57,7 @@ public static class MapScenes {
     menu.audioOff = Make.Label("AudioOff", t, "Sound: off").gameObject;
   }
 
-  /// <summary>SelectMenuUI, active but transparent until the first node selection reveals it.</summary>
+  /// <summary>SelectMenuUI, inactive until the first node selection shows it and fades it in.</summary>
   static SelectMenuUI BuildSelectMenu(Transform parent) {
     GameObject go = Make.Go("SelectMenu", parent);
     SelectMenuUI select = Make.Add<SelectMenuUI>(go);
@@ -71,6 +71,7 @@ public static class MapScenes {
     select.completedLabel = Make.Label("CompletedLabel", go.transform, "All challenges completed").gameObject;
     select.completedLabel.SetActive(false);
     select.startBtn = Make.Label("StartButton", go.transform, "Start").gameObject;
+    go.SetActive(false);
     return select;
   }
 

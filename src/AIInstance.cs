@@ -69,10 +69,10 @@ public class AIInstance : CharacterInstance {
             return;
         }
 
-        // Different colours kill the player; the same colour kills this enemy.
+        // Different colours kill the player; the same colour kills this enemy unless it is invulnerable.
         if (charInstance.color != color) {
             charInstance.Die(color);
-        } else {
+        } else if (!isInvulnerable) {
             // Must run before the state change, since it returns early once the state is already
             // DEATH; this keeps repeat triggers from scoring twice.
             OnEnemyDeath();

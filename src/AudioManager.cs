@@ -498,14 +498,14 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The intro fades out and the loop fades in over the same _musicFadeTime. The intro source is
-    /// stopped once its fade completes.
+    /// The intro fades out and the loop fades in over the same _musicFadeTime, both silent while
+    /// audio is off. The intro source is stopped once its fade completes.
     /// </summary>
     void CrossFadeMusicToLoop(AudioClip loop)
     {
         musicSourceLoop.clip = loop;
         
-        ZTweenFloat outT = new ZTweenFloat(1, 0, _musicFadeTime);
+        ZTweenFloat outT = new ZTweenFloat(_isAudioOn ? 1 : 0, 0, _musicFadeTime);
         outT.onUpdateFunc = (float val) =>
         {
             musicSourceIntro.volume = val;

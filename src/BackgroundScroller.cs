@@ -24,6 +24,7 @@ public class BackgroundScroller : MonoBehaviour
     private int _recycleSpriteCounter;
 
     private Transform[] _backgroundTList;
+    private Vector3 _originalPos;
 
     private PlayerInstance _playerInstance;
     
@@ -43,6 +44,7 @@ public class BackgroundScroller : MonoBehaviour
         _playerT = playerInstance.CharTransform;
         _isInitialized = true;
         _transform = transform;
+        _originalPos = _transform.localPosition;
 
         _numBackgrounds = backgrounds.Length;
         _numScrollingSprites = scrollingSprites.Length;
@@ -52,11 +54,12 @@ public class BackgroundScroller : MonoBehaviour
     }
 
     /// <summary>
-    /// Lays the tiles edge to edge starting at 0. It runs again on level reset to restore the row
-    /// and the counters.
+    /// Lays the tiles edge to edge starting at 0. It runs again on level reset to restore the layer's
+    /// place, the row and the counters.
     /// </summary>
     private void SetBackgroundPositions()
     {
+        _transform.localPosition = _originalPos;
         _backgroundTList = new Transform[_numBackgrounds];
 
         for(int i = 0; i < _numBackgrounds; i++)

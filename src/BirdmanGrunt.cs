@@ -10,7 +10,7 @@ public class BirdmanGrunt : AIInstance {
 
     public Vector3 displacement;
 
-    private float timeDelayToFire;
+    public float timeDelayToFire;
     private float _timer;
 
     private Vector3 _originalPos;

@@ -380,10 +380,10 @@ public class Cereberus : Boss
         {
             if (this.HasLaserHitPlayer())
             {
-                // Death does not return early, so the 1.5 second check below can still switch the
-                // boss back to tracking in the same frame.
+                // Returns so the 1.5 second check below cannot switch the boss back to tracking.
                 this._playerInstance.Die(this.color);
                 this.ChangeState(Cereberus.STATE.STOP, true);
+                return;
             }
 
             if (Time.time - this._laserAttackTimer > 1.5f)

@@ -64,13 +64,12 @@ public class CereberusHeadView : MonoBehaviour
     public void OnChangeSubState(Cereberus.SUB_STATE newSubState, Platform.COLOR_TYPE color, Cereberus.DAMAGE_STATES damageState, int headNum)
     {
         string text = "Normal";
-        // This check is narrower than in OnChangeState, so a head's damaged look here depends on
-        // the exact damage stage.
-        if (headNum == 1 && damageState == Cereberus.DAMAGE_STATES.DAMAGED_1)
+        // Head 1 is damaged from the first hit and head 2 from the second.
+        if (headNum == 1 && damageState >= Cereberus.DAMAGE_STATES.DAMAGED_1)
         {
             text = "Damaged";
         }
-        else if (headNum == 2 && damageState == Cereberus.DAMAGE_STATES.DAMAGED_2)
+        else if (headNum == 2 && damageState >= Cereberus.DAMAGE_STATES.DAMAGED_2)
         {
             text = "Damaged";
         }

@@ -25,6 +25,7 @@ public class CharacterView : MonoBehaviour {
 	void Start () {
 		// Subscribes in Start, so a state or colour change before Start is not seen by the view.
 		_animator = GetComponentInChildren<Animator>();
+		_animator.enabled = !_isDisabled;
 		
 		_characterInstance = GetComponent<CharacterInstance>();
 		_characterInstance.OnChangeState += OnChangeState;
@@ -107,7 +108,7 @@ public class CharacterView : MonoBehaviour {
 	public void Disable(bool val) {
 		_isDisabled = val;
 		if (_animator != null) {
-			// A null animator, before Start, means the disable flag is stored but not yet applied.
+			// A null animator, before Start, means the disable flag is stored and applied in Start.
 			_animator.enabled = !_isDisabled;
 		}
 	}

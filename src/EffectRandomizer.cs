@@ -20,8 +20,8 @@ public class EffectRandomizer : MonoBehaviour
         _originalPos = _transform.localPosition;
 
         UpdatePosition();
-        // A repeat rate of 0 makes this run once only, after cooldown seconds, not on a loop.
-        InvokeRepeating("UpdatePosition", cooldown, 0);
+        // Moves again every cooldown seconds.
+        InvokeRepeating("UpdatePosition", cooldown, cooldown);
     }
 
     private void UpdatePosition()

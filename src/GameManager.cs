@@ -35,11 +35,12 @@ public class GameManager : MonoBehaviour {
   public bool isFirstTimeInMenu;
 	
   /// <summary>
-  /// A duplicate only returns without destroying itself; _isRealInstance keeps its OnDestroy from
-  /// clearing the singleton.
+  /// A duplicate removes itself, so it neither loads nor saves; _isRealInstance keeps its OnDestroy
+  /// from clearing the singleton.
   /// </summary>
   void Awake () {
     if (Instance != null) {
+      Destroy(this);
       return;
     }
     _instance = this;

@@ -45,6 +45,7 @@ public class LaserGrunt : AIInstance
 
 				laserCollisionScript.Init (false);
 
+				laserCollisionScript.OnCollisionStayWithCharacter -= OnLaserHit;
 				laserCollisionScript.OnCollisionStayWithCharacter += OnLaserHit;
 		}
 

@@ -156,10 +156,9 @@ public class LevelManager : MonoBehaviour
 			}
 		}
 
-		if (GameManager.Instance.isFromTitleScene)
+		// _levelData is only assigned when levelDataId is set; without it there is no progress to read.
+		if (GameManager.Instance.isFromTitleScene && _levelData != null)
 		{
-			// _levelData is only assigned when levelDataId is set, so coming from the title scene
-			// without an id would dereference null here.
 			if (GameManager.Instance.Player.HasLevelProgress(_levelData.levelId))
 			{
 				currentCoinType = GameManager.Instance.Player.GetLevelCompletion(_levelData.levelId);

@@ -57,6 +57,7 @@ public class MapNodeUI : MonoBehaviour {
 
     private STATE currentState;
     private bool _isInitialized;
+    private Vector3 _baseScale;
 
     /// <summary>
     /// Sets flags and the starting state before any reveal. The node stays inactive until Show
@@ -67,9 +68,9 @@ public class MapNodeUI : MonoBehaviour {
         _idx = idx;
 
         gameObject.SetActive(false);
-        // Multiplies the prefab scale, but ShowSelected below overwrites localScale to one, so the
-        // multiplier does not survive Init.
+        // Multiplies the prefab scale; ShowSelected scales from the result.
         transform.localScale *= scaleMultiplier;
+        _baseScale = transform.localScale;
         ShowSelected(false);
 
         _isTutorial = isTutorial;
@@ -127,11 +128,11 @@ public class MapNodeUI : MonoBehaviour {
             glow.SetActive(val);
         }
 
-        // Selection is shown by a fixed 1.1 scale, not relative to the current scale.
+        // Selection is shown at 1.1 times the node's scale.
         if(val) {
-            transform.localScale = Vector3.one*1.1f;
+            transform.localScale = _baseScale*1.1f;
         } else {
-            transform.localScale = Vector3.one;
+            transform.localScale = _baseScale;
         }
     }
 

@@ -38,6 +38,7 @@ public class MenuUI : MonoBehaviour {
     public GameObject audioOff;
 
     private bool _isOrion;
+    private ZTweenVector3 _pageTween;
 
     void Awake() {
         leftArrow.SetActive(false);
@@ -260,13 +261,17 @@ public class MenuUI : MonoBehaviour {
     // ==================
 
     private void TweenTo(Vector3 pos, float startDelay = 0) {
-        // The tween starts from the current position, so repeated taps add up to several 1700-unit
-        // offsets.
+        // A page turn still running first ends on its page, and the new one starts from there.
+        if(_pageTween != null && !_pageTween.hasEnded) {
+            pos += _pageTween.tweenEndVal - uiParentNode.transform.localPosition;
+            _pageTween.End();
+        }
         ZTweenVector3 tween = new ZTweenVector3(uiParentNode.transform.localPosition, pos, 0.35f, EasingEquations.Ease.EaseInOutSine, startDelay);
         tween.OnUpdateFunc = delegate(Vector3 val) {
             uiParentNode.transform.localPosition = val;
         };
         tween.Start();
+        _pageTween = tween;
 
         AudioManager.Instance.PlaySound(AudioHooks.UI_EVENT.MAP_MENU_TRANSTION);
     }

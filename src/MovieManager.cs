@@ -60,10 +60,11 @@ public class MovieManager : MonoBehaviour
         _isPlaying = false;
         if (_endFunc != null)
         {
-            _endFunc();
-            // Cleared after the call so a second finish in the same session cannot run the
-            // callback again.
+            // Cleared before the call so a second finish cannot run the callback again, and a
+            // callback that plays another video keeps that video's callback.
+            System.Action endFunc = _endFunc;
             _endFunc = null;
+            endFunc();
         }
     }
 }

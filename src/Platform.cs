@@ -137,12 +137,8 @@ public class Platform : MonoBehaviour
 
 		// The alternate sprite shows whenever the colour differs from the one set in the editor.
 		_spriteRenderer.sprite = useOriginal ? _originalPlatform : alternatePlatform;
-		if (!useOriginal)
-		{
-			// The collider offset is only shifted for the alternate sprite and never restored
-			// here, so repeated switches keep the adjusted offset.
-			_collider.offset = new Vector2(_originalOffset.x, _originalOffset.y + alternatePlatformYAdjustment);
-		}
+		// The collider offset is shifted for the alternate sprite and restored for the original.
+		_collider.offset = useOriginal ? _originalOffset : new Vector2(_originalOffset.x, _originalOffset.y + alternatePlatformYAdjustment);
 		if(blueEffect != null)
 		{
 			blueEffect.SetActive(color == Platform.COLOR_TYPE.BLUE);

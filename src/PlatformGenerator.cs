@@ -96,10 +96,12 @@ public class PlatformGenerator: MonoBehaviour
 
 	/// <summary>
 	/// Returns every live section to the pool under its recorded type before clearing, then spawns
-	/// a fresh set from startPos.
+	/// a fresh set from startPos and listens for the next death.
 	/// </summary>
 	public void Restart()
 	{
+		_player.OnDeath -= OnPlayerDeath;
+		_player.OnDeath += OnPlayerDeath;
 		// reset the platforms
 		for (int i = 0; i < _currentPlatforms.Count; ++i)
 		{

@@ -209,7 +209,7 @@ public class PlayerInstance : CharacterInstance
         _hitWall = true;
 
         // Pushes the body back by diff so the next feeler ray does not start inside the wall.
-        _rigidbody.position -= diff;
+        _rigidbody.position += diff;
     }
 
     public float GetVelocity()

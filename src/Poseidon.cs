@@ -180,8 +180,8 @@ public class Poseidon : Boss
 
 	void ReduceHealth()
 	{
-		// Don't do anything if player's dead
-		if(_playerInstance.IsDead()) return;
+		// Don't do anything if player's dead, or once the boss is
+		if(_playerInstance.IsDead() || _currentHealth == 0) return;
 
 		_currentHealth -= healthReductionPerProjectile;
 		// Clamped so the health bar fraction stays within 0 to 1 and the death check below sees

@@ -29,7 +29,8 @@ public class ScreenFader : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only one callback is kept, so starting a second fade before the first ends replaces it.
+    /// Only one callback is kept, so starting a second fade before the first ends replaces it. The
+    /// first fade to end calls it once.
     /// </summary>
     public void FadeIn(System.Action endFunc) {
         _endFunc = endFunc;
@@ -61,7 +62,9 @@ public class ScreenFader : MonoBehaviour {
         yield return new WaitForSeconds(0.25f);
 
         if(_endFunc != null) {
-            _endFunc();
+            System.Action endFunc = _endFunc;
+            _endFunc = null;
+            endFunc();
         }
     }
 
@@ -90,7 +93,9 @@ public class ScreenFader : MonoBehaviour {
 
         bg.gameObject.SetActive(false);
         if(_endFunc != null) {
-            _endFunc();
+            System.Action endFunc = _endFunc;
+            _endFunc = null;
+            endFunc();
         }
     }
 }

@@ -20,8 +20,9 @@ public class SelectMenuUI : MonoBehaviour {
     private Text _unlockedLabelText;
     private string _originalText;
 
-    void Start() {
-        // Caches the label's default text, which is restored for ordinary levels.
+    void Awake() {
+        // Caches the label's default text, which is restored for ordinary levels. Awake runs when
+        // the first selection activates the panel, before UpdateUI reads the label.
         _unlockedLabelText = unlockedLabel.GetComponent<Text>();
         _originalText = _unlockedLabelText.text;
     }

@@ -22,7 +22,9 @@ public class VFXManager : MonoBehaviour {
 	}
 
   void OnDestroy() {
-    _instance = null;
+    if (_instance == this) {
+      _instance = null;
+    }
   }
 
   public void PlayEffect(string resName, Vector3 pos, Transform parent = null, COLOR_TYPE? color = null) {
@@ -39,10 +41,9 @@ public class VFXManager : MonoBehaviour {
     if(color != null) {
       effectGO.GetComponent<Animator>().Play((color == COLOR_TYPE.BLUE) ? "Blue" : "Red");
     }
-    // The effect is only deactivated after 4 seconds, never destroyed, so every call leaves one
-    // more inactive object in the scene.
+    // The effect is destroyed after 4 seconds.
     CallbackManager.Instance.doLater(() => {
-      effectGO.SetActive(false);
+      Destroy(effectGO);
     }, 4f, false);
   }
 }
