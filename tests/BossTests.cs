@@ -86,6 +86,8 @@ public class BossTests {
     }
     Assert.Equal(Enumerable.Range(0, 31).Select(n => 300 - 10 * n), health);
     string end = TestGame.Run("wait 4", "show");
+    // The bombs still falling when it died do not kill it again.
+    Assert.Equal(20, Engine.AllGameObjects().Count(go => go.name == "CerberusExplosionEffect(Clone)"));
     Assert.Contains("bossbar: fill=0.00", end);
     Assert.Contains("text: GameCanvas/EndMenu/BossUI/Result: BOSS DEFEATED", end);
   }

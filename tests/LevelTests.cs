@@ -74,7 +74,9 @@ public class LevelTests {
     Assert.Contains("text: GameCanvas/EndMenu/LevelUI/Coins: 16", show);
     Assert.Contains("text: GameCanvas/EndMenu/TryAgainButton: Try again", show);
 
+    Assert.True(Find("Hills").transform.localPosition.x > 1f);
     TestGame.Run("click EndMenuUI.OnTryAgainBtn", "wait 1.5");
+    Assert.Equal(0f, Find("Hills").transform.localPosition.x);
     Assert.Equal(CharacterInstance.STATE.SPAWN, Hero.currentState);
     Assert.Equal(Platform.COLOR_TYPE.BLUE, Hero.color);
     Assert.InRange(Hero.transform.position.x, 89f, 91f);
@@ -89,6 +91,27 @@ public class LevelTests {
     TestGame.Run("wait 1.5");
     Assert.True(Hero.IsDead());
     Assert.True(Hero.transform.position.y < -4f);
+
+    // Each enable re-rolls a switching platform's colour; its collider follows the sprite shown.
+    Platform raised = Find("RaisedBlue").GetComponent<Platform>();
+    for (int i = 0; i < 12; i++) {
+      raised.gameObject.SetActive(false);
+      raised.gameObject.SetActive(true);
+      Assert.Equal(raised.color == Platform.COLOR_TYPE.BLUE ? 0f : 0.05f, raised.GetComponent<BoxCollider2D>().offset.y, 3);
+    }
+  }
+
+  [Fact]
+  public void ARedHeroJumpingIntoTheHangingRedWallIsHeldOffIt() {
+    Level("level-wall", "Level03", UpToShaft.Concat(new[] { "wait 2.4", "key K", "key Space", "wait 0.4" }).ToArray());
+    // It slides down the wall's side until it can run on under it.
+    float right = 0f;
+    while (Hero.transform.position.y > 0.2f) {
+      Engine.Frame();
+      right = System.Math.Max(right, Hero.transform.position.x);
+    }
+    Assert.InRange(right, 95f, 95.65f);
+    Assert.False(Hero.IsDead());
   }
 
   [Fact]
@@ -117,9 +140,16 @@ public class LevelTests {
 
   [Fact]
   public void EnemiesOfTheHerosColourDieAndCountWhileOthersKill() {
-    Level("level-enemies", "Level03", Plain.Take(7).ToArray());
+    Level("level-enemies", "Level03", Plain.Take(6).ToArray());
+    BirdmanGrunt bird = Find("Birdman").GetComponent<BirdmanGrunt>();
+    int frames = 0;
+    for (; bird.currentState != CharacterInstance.STATE.ATTACK; frames++) {
+      Engine.Frame();
+    }
+    // The bomb drops only once the fire delay has passed.
+    Assert.DoesNotContain("projectile:", TestGame.Run("wait 0.2", "show"));
+    Engine.Run(6.45f - frames / 60f - 0.2f);
     Assert.Equal(1, Hero.GetEnemiesKilled());
-    Assert.Equal(CharacterInstance.STATE.ATTACK, Find("Birdman").GetComponent<BirdmanGrunt>().currentState);
     Assert.Contains("projectile: BlueProjectile", TestGame.Run("show"));
     TestGame.Run(Plain.Skip(7).Take(3).ToArray());
     Assert.Contains("AtomicExplosionEffect", TestGame.Run("show"));
@@ -139,6 +169,13 @@ public class LevelTests {
     Assert.True(Hero.IsDead());
     Assert.Equal(0, Hero.GetEnemiesKilled());
     Assert.InRange(Hero.transform.position.x, 50f, 54f);
+
+    Level("level-invulnerable", "Level03");
+    Find("Grunt").GetComponent<AIInstance>().isInvulnerable = true;
+    TestGame.Run(Plain.Take(6).Concat(new[] { "wait 3" }).ToArray());
+    Assert.True(Hero.transform.position.x > 55f && !Hero.IsDead());
+    Assert.False(Find("Grunt").GetComponent<AIInstance>().IsDead());
+    Assert.Equal(0, Hero.GetEnemiesKilled());
 
     Level("level-bird", "Level03", Plain.Take(6).Concat(new[] { "wait 5.3", "key K", "wait 1.5" }).ToArray());
     Assert.True(Hero.IsDead());
@@ -184,10 +221,14 @@ public class LevelTests {
     for (int i = 1; i < graves.Length; i++) {
       Assert.InRange(graves[i].localPosition.x - graves[i - 1].localPosition.x, 4f, 12f);
     }
-    Vector3 glow = Find("YellowCoins").transform.GetChild(0).GetChild(0).localPosition;
+    Transform lastGlow = Find("YellowCoins").transform.GetChild(Find("YellowCoins").transform.childCount - 1).GetChild(0);
+    Vector3 glow = lastGlow.localPosition;
     Assert.True(glow.magnitude > 0f && glow.magnitude < 0.15f);
 
+    new GameObject("SecondVFXManager").AddComponent<VFXManager>();
     Assert.Contains("effects: Coin_Collect", TestGame.Run("wait 0.9", "show"));
+    Assert.NotEqual(glow, lastGlow.localPosition);
+    Assert.NotNull(VFXManager.Instance);
     Assert.DoesNotContain("Coin_Collect", TestGame.Run("wait 1.2", "show"));
     Assert.Contains("effects: LandEffect", TestGame.Run("wait 0.4", "key Space", "wait 1.1", "show"));
     Assert.DoesNotContain("LandEffect", TestGame.Run("wait 0.5", "show"));

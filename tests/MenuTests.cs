@@ -97,9 +97,13 @@ public class MenuTests {
     Assert.Contains("stars: Canvas/SelectMenu/SubStars 1/3", show);
     Assert.Contains("text: Canvas/SelectMenu/StartButton: Start", show);
 
+    Transform pages = Engine.AllGameObjects().Select(go => go.GetComponent<MenuUI>()).First(m => m != null).uiParentNode;
+    Vector3 first = pages.localPosition;
     show = TestGame.Run("click MenuUI.OnRightArrow", "wait 1", "show");
     Assert.Contains("text: Canvas/LeftArrow: <", show);
     Assert.DoesNotContain("RightArrow", show);
+    TestGame.Run("click MenuUI.OnLeftArrow", "wait 0.1", "click MenuUI.OnRightArrow", "wait 1");
+    Assert.Equal(first.x - 1700f, pages.localPosition.x, 2);
   }
 
   [Fact]
@@ -183,7 +187,8 @@ public class MenuTests {
   [Fact]
   public void ProgressAndPlayerPrefsAreReadBackOnTheNextRun() {
     TestGame.Start("save");
-    TestGame.Run("wait 2");
+    // Back on the title scene, its GameManager is a duplicate and must not save over this one.
+    TestGame.Run("wait 2", "load TitleScene", "wait 2");
     GameManager.Instance.Player.SetLastUnlockedLevel(5);
     GameManager.Instance.Player.SetPlayerType(LevelManager.PLAYER_TYPE.ORION);
     GameManager.Instance.Player.SetLevelCompletion("ID_LEVEL3", Coin.TYPE.PURPLE);
@@ -206,8 +211,13 @@ public class MenuTests {
   [Fact]
   public void MenuMusicGoesFromIntroToLoopAndSoundsPlayOnTheEffectRing() {
     Assert.Contains("music=menu_intro", Title("audio"));
-    AudioManager.Instance.EnableAudio(false);
-    Assert.Contains("music=menu_loop(muted)", TestGame.Run("wait 4", "show"));
+    AudioManager audio = AudioManager.Instance;
+    audio.EnableAudio(false);
+    for (int i = 0; i < 240; i++) {
+      Engine.Frame();
+      Assert.Equal(0f, audio.musicSourceIntro.volume + audio.musicSourceLoop.volume);
+    }
+    Assert.Contains("music=menu_loop(muted)", TestGame.Run("show"));
     AudioManager.Instance.EnableAudio(true);
     TestGame.Run("click LogoUI.OnStoryMode", "wait 0.1");
     AudioSource[] sources = GameManager.Instance.GetComponentsInChildren<AudioSource>();
