@@ -221,7 +221,8 @@ public class LevelTests {
     for (int i = 1; i < graves.Length; i++) {
       Assert.InRange(graves[i].localPosition.x - graves[i - 1].localPosition.x, 4f, 12f);
     }
-    Transform lastGlow = Find("YellowCoins").transform.GetChild(Find("YellowCoins").transform.childCount - 1).GetChild(0);
+    Transform coins = Find("YellowCoins").transform;
+    Transform lastGlow = coins.GetChild(coins.childCount - 1).GetChild(0);
     Vector3 glow = lastGlow.localPosition;
     Assert.True(glow.magnitude > 0f && glow.magnitude < 0.15f);
 
