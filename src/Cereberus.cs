@@ -64,8 +64,9 @@ public class Cereberus : Boss
 
     public override void Reset(Vector3 bossPos)
     {
-        this._transform.position = bossPos;
         this.Init();
+        this._originalY = bossPos.y;
+        this._transform.position = bossPos;
     }
 
     private void SetBossPos()

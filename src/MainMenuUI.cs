@@ -85,7 +85,14 @@ public class MainMenuUI : MonoBehaviour
     {
         ScreenFader.Instance.FadeIn(delegate
         {
-            GameManager.Instance.LoadLevel(_selectedLevelData,false);
+            if (_isStoryMode)
+            {
+                GameManager.Instance.LoadLevel(_selectedLevelData,false);
+            }
+            else
+            {
+                GameManager.Instance.EnterEndlessMode();
+            }
         });
     }
 

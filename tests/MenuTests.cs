@@ -161,6 +161,10 @@ public class MenuTests {
     show = TestGame.Run("click LevelSelectButtonUI#3.OnSelected", "click MainMenuUI.OnEndlessModeSelected", "show");
     Assert.Contains("levels: 24 selected=Blue Bridge mode=endless", show);
     TestGame.Run("click MainMenuUI.OnPlayButtonSelected", "wait 1.5");
+    Assert.Equal("EndlessScene", Engine.SceneName);
+
+    TestGame.Run("load MainMenuScene", "wait 1.5", "click LevelSelectButtonUI#3.OnSelected",
+                 "click MainMenuUI.OnPlayButtonSelected", "wait 1.5");
     Assert.Equal("Level04", Engine.SceneName);
   }
 
