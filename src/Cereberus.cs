@@ -217,27 +217,24 @@ public class Cereberus : Boss
         Time.timeScale = 1f;
         // The next attack is picked one second after the boss locks onto the player, and each
         // attack path ends by calling this method again.
-        CallbackManager.Instance.doLater(new Action(this.ChooseFrontAttack), 1f, false);
+        CallbackManager.Instance.doLater(this.ChooseFrontAttack, 1f, false);
     }
 
     private void ChooseFrontAttack()
     {
-        bool flag = this._didAttack;
-        if (flag)
+        if (this._didAttack)
         {
             // After any attack there is roughly a forty percent chance to break off, and a break
             // is forced after three attacks in a row. Range(0, 10) > 5 is true for 6 to 9, which
             // is 4 of 10 values.
-            bool flag2 = UnityEngine.Random.Range(0, 10) > 5 || this._numAttacks >= 3;
-            if (flag2)
+            if (UnityEngine.Random.Range(0, 10) > 5 || this._numAttacks >= 3)
             {
                 this.SlowDown();
                 return;
             }
         }
 
-        bool flag3 = UnityEngine.Random.Range(0, 10) > 5;
-        if (flag3)
+        if (UnityEngine.Random.Range(0, 10) > 5)
         {
             this.LaserRun();
         }
@@ -258,7 +255,7 @@ public class Cereberus : Boss
         // LaserRunAttack stamps a new start time.
         this._laserAttackTimer = 0f;
 
-        CallbackManager.Instance.doLater(new Action(this.GrabAttack), 2f, false);
+        CallbackManager.Instance.doLater(this.GrabAttack, 2f, false);
     }
 
     private void LaserRun()
@@ -270,7 +267,7 @@ public class Cereberus : Boss
         this._numAttacks++;
         this._laserAttackTimer = 0f;
 
-        CallbackManager.Instance.doLater(new Action(this.LaserRunAttack), 1.5f, false);
+        CallbackManager.Instance.doLater(this.LaserRunAttack, 1.5f, false);
     }
 
     private void SlowDown()
@@ -476,7 +473,7 @@ public class Cereberus : Boss
 
         // The boss rises at 16.2 units per second for 0.25 seconds, about 4 units, then hovers
         // with jumpSpeed 0.
-        CallbackManager.Instance.doLater(new Action(this.WaitInAir), 0.25f, false);
+        CallbackManager.Instance.doLater(this.WaitInAir, 0.25f, false);
     }
 
     private void WaitInAir()
@@ -484,7 +481,7 @@ public class Cereberus : Boss
         // This slow motion lasts 0.75 seconds until LaserJump restores timeScale to 1.
         Time.timeScale = 0.75f;
         this.jumpSpeed = 0f;
-        CallbackManager.Instance.doLater(new Action(this.LaserJump), 0.75f, false);
+        CallbackManager.Instance.doLater(this.LaserJump, 0.75f, false);
     }
 
     private void UpdateJumpingState()
@@ -500,7 +497,7 @@ public class Cereberus : Boss
         // head during the 4.5 second window.
         this.runSpeed = 2f;
         this.ChangeState(Cereberus.STATE.LASER_JUMP, true);
-        CallbackManager.Instance.doLater(new Action(this.FinishedLaserJump), 4.5f, false);
+        CallbackManager.Instance.doLater(this.FinishedLaserJump, 4.5f, false);
         // The timer is stamped after ChangeState, so the laser grace period is counted from here.
         this._laserAttackTimer = Time.time;
 
@@ -535,7 +532,7 @@ public class Cereberus : Boss
         CallbackManager.Instance.clearAll();
         PlatformGenerator.Instance.End();
         GameCamera.Instance.End();
-        CallbackManager.Instance.doLater(new Action(LevelManager.Instance.OnScriptedLevelEnd), 2f, false);
+        CallbackManager.Instance.doLater(LevelManager.Instance.OnScriptedLevelEnd, 2f, false);
 
         LevelManager.SpawnGameObject("Effects/CerberusExplosionEffect", this._transform.position + Vector3.up * 0.5f, false);
         LevelManager.SpawnGameObjectDelayed("Effects/CerberusExplosionEffect", this._transform.position + new Vector3(0.25f, 0.75f, 0f), 0.25f, null);
@@ -561,13 +558,13 @@ public class Cereberus : Boss
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
-        CharacterInstance component = coll.GetComponent<CharacterInstance>();
-        if (component == null)
+        CharacterInstance character = coll.GetComponent<CharacterInstance>();
+        if (character == null)
         {
             return;
         }
 
-        PlayerInstance player = component as PlayerInstance;
+        PlayerInstance player = character as PlayerInstance;
         if (player == null)
         {
             return;
@@ -607,7 +604,7 @@ public class Cereberus : Boss
                 this._numHits++;
                 // FALL_DOWN has no update or timed exit in this class, so the boss stays in it
                 // unless something else changes the state.
-                if (this._numHits == 3)
+                if (this._numHits == NUM_HITS_TO_DIE)
                 {
                     this.Die();
                 }

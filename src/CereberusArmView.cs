@@ -22,7 +22,7 @@ public class CereberusArmView : MonoBehaviour
     public void Disable(bool val)
     {
         // Disabling freezes the animation at speed 0 without hiding the sprite.
-        this._animator.speed = (float)(val ? 0 : 1);
+        this._animator.speed = val ? 0f : 1f;
     }
 
     public void OnChangeState(Cereberus.STATE newState, Platform.COLOR_TYPE color, Cereberus.DAMAGE_STATES damageState)

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -34,9 +33,9 @@ public class CereberusView : MonoBehaviour
         // Subscribing in Start depends on this running before the boss's first state change. Init
         // in Cereberus.Start raises HIDDEN, which is missed if that Start runs first.
         this._cereberus = base.GetComponent<Cereberus>();
-        this._cereberus.OnChangeState += new Action<Cereberus.STATE>(this.OnChangeState);
-        this._cereberus.OnChangeSubState += new Action<Cereberus.SUB_STATE>(this.OnChangeSubState);
-        this._cereberus.OnDisabled += new Action<bool>(this.OnDisabled);
+        this._cereberus.OnChangeState += this.OnChangeState;
+        this._cereberus.OnChangeSubState += this.OnChangeSubState;
+        this._cereberus.OnDisabled += this.OnDisabled;
     }
 
     private void OnDisabled(bool val)
