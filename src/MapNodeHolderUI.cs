@@ -13,11 +13,11 @@ public class MapNodeHolderUI : MonoBehaviour
 	{
 		// Loaded from Resources and parented here with reset position and scale so it sits at this
 		// holder.
-		var mapNodePRefab = Instantiate(Resources.Load("UI/MapNodeUI")) as GameObject;
+		var mapNodePrefab = Instantiate(Resources.Load("UI/MapNodeUI")) as GameObject;
 
-		mapNodeUI = mapNodePRefab.GetComponent<MapNodeUI>();
+		mapNodeUI = mapNodePrefab.GetComponent<MapNodeUI>();
 
-		var t = mapNodePRefab.transform;
+		var t = mapNodePrefab.transform;
 		t.SetParent(transform);
 		t.localPosition = Vector3.zero;
 		t.localScale = Vector3.one;

@@ -5,10 +5,6 @@ public class MovieTool : MonoBehaviour
 {
     private bool _isPlaying;
     public string streamingAssetsPath;
-	public MovieTool ()
-	{
-	}
-
     void Start()
     {
         _isPlaying = true;

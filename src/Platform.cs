@@ -120,8 +120,8 @@ public class Platform : MonoBehaviour
 		}
 
 		// Range(0, 10) yields 0 to 9, so values 6 to 9 flip the colour: a 4 in 10 chance.
-		bool useYellow = UnityEngine.Random.Range(0, 10) > 5;
-		if(useYellow)
+		bool switchColor = UnityEngine.Random.Range(0, 10) > 5;
+		if(switchColor)
 		{
 			if(color == COLOR_TYPE.BLUE)
 			{

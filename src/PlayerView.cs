@@ -135,10 +135,10 @@ public class PlayerView : CharacterView
     {
         ParticleSystem currEffect = color == Platform.COLOR_TYPE.BLUE ? blueEffect : redEffect;
         // Always the colour that is not chosen, so exactly one of the two effects is playing.
-        ParticleSystem tempEffect = color == Platform.COLOR_TYPE.RED ? blueEffect : redEffect;
+        ParticleSystem otherEffect = color == Platform.COLOR_TYPE.RED ? blueEffect : redEffect;
 
         currEffect.Play();
-        tempEffect.Stop();
+        otherEffect.Stop();
 
         _currentEffect = currEffect;
     }

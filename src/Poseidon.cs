@@ -188,7 +188,7 @@ public class Poseidon : Boss
 		// exactly zero.
 		if(_currentHealth < 0) _currentHealth = 0;
 
-		GameUI.Instance.UpdateBossHealth((float) _currentHealth / (float)maxHealth);
+		GameUI.Instance.UpdateBossHealth((float)_currentHealth / maxHealth);
 
 		if(_currentHealth == 0)
 		{

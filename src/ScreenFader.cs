@@ -46,14 +46,14 @@ public class ScreenFader : MonoBehaviour {
         bg.gameObject.SetActive(true);
         label.SetActive(false);
 
-        Color _currentColor = bg.color;
+        Color startColor = bg.color;
 
         float t = 0;
         // Takes about 10 steps of 0.05s, roughly 0.5s, ending fully black. It then shows the label
         // and waits 0.25s before the callback.
         while (t <= 1f) {
             t += 0.1f;
-            bg.color = Color.Lerp(_currentColor, Color.black, t);
+            bg.color = Color.Lerp(startColor, Color.black, t);
 
             yield return new WaitForSeconds(0.05f);
         }
@@ -77,16 +77,16 @@ public class ScreenFader : MonoBehaviour {
 
         label.SetActive(false);
 
-        Color _currentColor = Color.black;
+        Color startColor = Color.black;
         Color destColor = new Color(0, 0, 0, 0);
         float t = 0;
 
-        bg.color = _currentColor;
+        bg.color = startColor;
         yield return new WaitForSeconds(0.25f);
 
         while (t <= 1f) {
             t += 0.1f;
-            bg.color = Color.Lerp(_currentColor, destColor, t);
+            bg.color = Color.Lerp(startColor, destColor, t);
 
             yield return new WaitForSeconds(0.05f);
         }

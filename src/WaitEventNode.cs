@@ -17,9 +17,9 @@ public class WaitEventNode : ZEventNode {
 
 	public override void updateLocal()
 	{
-		float tempTime = Time.time-startTime;
+		float elapsedTime = Time.time-startTime;
 		// Elapsed scaled time since startLocal; a zero or negative wait ends on the first update.
-		if (tempTime >= timeToWait)
+		if (elapsedTime >= timeToWait)
 		{
 			endLocal();
 		}
